@@ -1,0 +1,6 @@
+namespace CyraDex.Lib { 
+    /// <summary>
+    /// Has no members here.
+    /// </summary>
+    public class ConstKres { }
+}

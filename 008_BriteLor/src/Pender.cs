@@ -1,0 +1,38 @@
+using System.ComponentModel;
+using System.Windows.Forms;
+
+namespace BriteLor {
+    /// <summary>
+    /// Static class provodici praci v background worker s podporou zabezpeceni pri zavreni
+    /// a vsemi mozmostmi.(ani FormClose ani zavreni dokola nedelan catch exception behem
+    /// zavreni okna)
+    /// </summary>
+	public static class Pender {
+        public delegate void NEventHandler();
+        public static void Exec(Pender.NEventHandler Fce, string text)
+        {
+            BackgroundWorker b1 = new BackgroundWorker();
+            b1.WorkerSupportsCancellation = true;
+            Pending pend = new Pending(text);
+            pend.FormClosing += (sender1, e1) =>
+            {
+                b1.CancelAsync();
+            };
+            b1.DoWork += (obj, arg) =>
+            {
+                Fce();
+            };
+            b1.RunWorkerCompleted += (obj, arg) =>
+            {
+                pend.Close();
+            };
+            
+            // The worker starts before ShowDialog blocks the caller. RunWorkerCompleted closes the
+            // dialog even when Fce throws, and that exception stays in arg.Error and is not
+            // rethrown.
+            b1.RunWorkerAsync();
+            pend.ShowDialog();
+        }
+    }
+
+}
