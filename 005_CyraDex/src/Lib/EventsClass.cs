@@ -20,6 +20,7 @@ namespace CyraDex.Lib
             this.actionName = "";
         }
     }
+    public delegate void ProgressEventHandler(object sender, ProgressEventArgs e);
     public class EventsClass
     {
         /// <summary>

@@ -10,7 +10,10 @@ namespace CyraDex.Lib
             Country_E=1,
             Country_D=2,
             Country_F=3,
-            Country_SL=4
+            Country_SL=4,
+            CZECH=Country_CZ,
+            ENGLISH=Country_E,
+            GERMAN=Country_D
         }
         /// <summary>
         /// Casts the native integer straight to Country, so a value outside 0 to 4 comes back as an

@@ -5,9 +5,6 @@ using System.Windows.Forms;
 
 namespace CyraDex.Lib
 {
-    public class Registry
-    {
-    }
     /// <summary>
     /// Pairs a progress bar with its caption label. Clear resets both controls, so it has to run on
     /// the UI thread that owns them.

@@ -149,5 +149,12 @@ namespace CyraDex.Lib
             }
             return list;
         }
+        /// <summary>
+        /// Ořízne mezery na začátku a na konci textu.
+        /// </summary>
+        public static string TxtClipSpaces(string txt)
+        {
+            return txt == null ? null : txt.Trim();
+        }
     }
 }
