@@ -47,8 +47,7 @@ namespace FendaTo
                        
             // This must run before getfeatureReq is built, because it sets serverversion. If the
             // capabilities request fails, the version stays null and the request carries an empty
-            // "version=". The request here is sent before SetLoginPassword can be called on the
-            // new instance, so any credentials apply only to later requests.
+            // "version=". A service behind a login fails here; SetLoginPassword asks again.
             SetCapabilities();            
             getfeatureReq = "service=WFS&version=" + this.serverversion + "&request=GetFeature&typeNames=";
         }
@@ -68,6 +67,12 @@ namespace FendaTo
         public void SetLoginPassword(string login, string password)
         {
             webClient.Credentials = new System.Net.NetworkCredential(login, password);
+            // Služba s přihlášením odmítla dotaz z konstruktoru: schopnosti se načtou znovu s heslem.
+            if (capabilities == null)
+            {
+                SetCapabilities();
+                getfeatureReq = "service=WFS&version=" + this.serverversion + "&request=GetFeature&typeNames=";
+            }
         }
 
         public NetworkCredential GetCredentials()

@@ -22,18 +22,17 @@ namespace Kml
         }
 
         /// <summary>
-        /// Status 0 is written after Import returns, including after a failure, so the failure
-        /// status set in Import's catch block is then overwritten.
+        /// The status is written after Import returns: 0 on success, 1 after a failure.
         /// </summary>
         public void Run()
         {
-            Import();
+            bool ok = Import();
 
             String iniPath = envData.Ini;
-            Ini.WriteToIniInt(iniPath, "Settings", "status", 0);
+            Ini.WriteToIniInt(iniPath, "Settings", "status", ok ? 0 : 1);
         }
 
-        private void Import()
+        private bool Import()
         {
             try
             {
@@ -165,12 +164,14 @@ namespace Kml
                     writer.WriteLine(dbList.Min().ToStringEn() + " " + pbList.Min().ToStringEn());
                     writer.WriteLine(dbList.Max().ToStringEn() + " " + pbList.Min().ToStringEn());
                 }
+                return true;
             }
             catch (Exception exc)
             {
                 BriteLor.CodeProject.Dialog.ErrBox.Show("Převod z KMZ se nezdařil. \n\n" + exc.Message);
                 string iniPath = DmtPath.GetLocalDmtPath("kml.ini");
                 Ini.WriteToIniInt(iniPath, "Settings", "status", 1);
+                return false;
             }
         }
 

@@ -7,6 +7,7 @@ using System.Linq;
 using System.Net;
 using System.Text;
 using System.Windows.Forms;
+using CyraDex.Lib;
 
 namespace BriteLor
 {
@@ -71,13 +72,21 @@ namespace BriteLor
             List<string> stavy = GetStavy(FormatTypes.vfk);
             // Uses the last snapshot in page order. An empty list, for example after a network
             // failure, makes Last() throw.
-            url = @"https://services.cuzk.cz/"+FormatTypes.vfk+ @"/stavy/"+stavy.Last()+@"/"+ kucod + @".zip";
+            url = Sluzba()+FormatTypes.vfk+ @"/stavy/"+stavy.Last()+@"/"+ kucod + @".zip";
         }
 
         private void SetShpUrl(string OkKuCodeName)
         {
             kucod = GetKuCode(OkKuCodeName);
-            url = @"https://services.cuzk.cz/shp/ku/epsg-5514/" + kucod+".zip";
+            url = Sluzba() + @"shp/ku/epsg-5514/" + kucod+".zip";
+        }
+
+        /// <summary>
+        /// Adresa služby ČÚZK: dmt.ini v lokální složce, [Sluzby] cuzk (výchozí https://services.cuzk.cz/).
+        /// </summary>
+        private static string Sluzba()
+        {
+            return Ini.ReadFromIni(DmtPath.GetDmtIniName(), "Sluzby", "cuzk", "https://services.cuzk.cz/");
         }
 
         public void SetUrl(string url_)
@@ -138,7 +147,7 @@ namespace BriteLor
                 {
                     // Scans the listing page for "stavy" followed by one separator character. An
                     // 8-character snapshot id is taken only when it starts with '2'.
-                    string text = client.DownloadString(@"https://services.cuzk.cz/" + format+ @"/stavy/");
+                    string text = client.DownloadString(Sluzba() + format+ @"/stavy/");
                     bool loop = true;
                     int sIndex = 0;
                     string searchString = "stavy";
@@ -274,7 +283,7 @@ namespace BriteLor
 
                 // The result assumes the archive unpacks into a folder named after the territory
                 // code.
-                return Path.GetDirectoryName(fullPath) + (@"\" + kucod);
+                return Path.Combine(Path.GetDirectoryName(fullPath), kucod);
 
             }
         }

@@ -77,9 +77,11 @@ namespace BriteLor
         /// </summary>
         protected override WebRequest GetWebRequest(Uri address)
         {
-            // sets the request timeout to the configured value
+            // sets the request timeout to the configured value; 0 (constructor without url)
+            // keeps the request's default, which an asynchronous download under Mono also obeys
             WebRequest w = base.GetWebRequest(address);
-            w.Timeout = _timeout;
+            if (_timeout > 0)
+                w.Timeout = _timeout;
             return w;
         }
 

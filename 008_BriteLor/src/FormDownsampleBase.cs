@@ -44,7 +44,7 @@ namespace BriteLor
 		{
 			InitializeComponent();
 			fileIn.ComText("");
-			runfile = Path.GetDirectoryName(Process.GetCurrentProcess().MainModule.FileName) + "\\x64\\cloud_viewer.exe";
+			runfile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "x64", "cloud_viewer.exe");
 			tmpBod = DmtPath.GetLocalDmtPath("TmpStBeBod.bod");
 			filOut = DmtPath.GetLocalDmtPath("TmpStBeBodOut");
 			fileOmezit = DmtPath.GetLocalDmtPath("TmpPlgMaVoStBe.plg");
@@ -112,8 +112,7 @@ namespace BriteLor
 				}
 
 				// Clipping needs the box both checked and enabled.
-				if (checkOmezitPlg.Checked && checkOmezitPlg.Enabled)
-					useTmp = true;
+				useTmp = checkOmezitPlg.Checked && checkOmezitPlg.Enabled;
 
 				progressBar1.Visible = true;
 				Cursor = Cursors.WaitCursor;
@@ -138,7 +137,8 @@ namespace BriteLor
 				if (useTmp)
 				{
 					// The .bod/.dmi pair is copied so the clip acts on copies, leaving the input
-					// model untouched.
+					// model untouched. An earlier run without clipping left the input in tmpBod.
+					tmpBod = DmtPath.GetLocalDmtPath("TmpStBeBod.bod");
 					File.Copy(filInBod, tmpBod, true);
 
 					string filInDmi = Path.ChangeExtension(filInBod, "dmi");
@@ -221,6 +221,8 @@ namespace BriteLor
 		{
 			Cursor = Cursors.Default;
 			progressBar1.Visible = false;
+			if (e.Error != null)
+				MessageBox.Show(e.Error.Message);
 			if (workIsOK)
 			{
 				MessageBox.Show("Hotovo");

@@ -87,9 +87,20 @@ namespace BriteLor
                         }}]
                     }}";
 
-            string queryJson = String.Format(queryTemplate, splitContext + aiContext, query);
+            string queryJson = String.Format(queryTemplate, JsonText(splitContext + aiContext), JsonText(query));
 
             return queryJson;
+        }
+
+        /// <summary>
+        /// Text do řetězce JSON: uvozovky, zpětná lomítka a řídicí znaky (konce řádků) jako escape.
+        /// </summary>
+        private static string JsonText(string s)
+        {
+            StringBuilder sb = new StringBuilder();
+            foreach (char c in s)
+                sb.Append(c == '"' || c == '\\' ? "\\" + c : c < ' ' ? "\\u" + ((int)c).ToString("x4") : c.ToString());
+            return sb.ToString();
         }
 
         public string GetResponseFromServerResponse(string rawResponse)

@@ -1,5 +1,3 @@
-using DrwLib;
-using ArcgisBass.FormOdpDialogy;
 using System.Windows.Forms;
 using Ionic.Zip;
 

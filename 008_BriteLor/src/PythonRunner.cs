@@ -29,7 +29,7 @@ namespace BriteLor
         public static void ExecuteWPS(string inputPath, string outputPath, string Nx)
         {
             ProcessStartInfo start = new ProcessStartInfo();
-            string appPath = Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath);
+            string appPath = AppDomain.CurrentDomain.BaseDirectory;
             start.FileName = appPath + "/Python/Python38/python.exe";
             // Nx is passed unquoted as a bare argument.
             start.Arguments = string.Format(" {0} {1} {2} {3}", "\"" + appPath + "/Python/test_wps.py\"", QuoteArgument(inputPath), QuoteArgument(outputPath), Nx);
@@ -53,7 +53,7 @@ namespace BriteLor
         public static void ExecuteWFS(string inputPath, string outputPath, string gdalbinPath)
         {
             ProcessStartInfo start = new ProcessStartInfo();
-            string appPath = Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath);
+            string appPath = AppDomain.CurrentDomain.BaseDirectory;
             start.FileName = appPath + "/Python/Python38/python.exe";
             start.Arguments = string.Format(" {0} {1} {2} {3}", "\"" + appPath + "/Python/test_wfs.py\"", QuoteArgument(inputPath), QuoteArgument(outputPath), QuoteArgument(gdalbinPath));
             start.UseShellExecute = false;

@@ -787,39 +787,6 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Draws one 32-bit output. The first word holds the read index, and the state starts at byte
-    /// 4. The state is 1248 words, so one half can be read while the other is refilled.
-    /// </summary>
-    internal static unsafe uint NextEngineValue(std.tr1.MersenneTwisterEngine* engine)
-    {
-        uint position = *(uint*)engine;
-        // Index 624 means the low half is used up, so the high half is generated. Index 1248 or
-        // more means both halves are spent, so the low half is regenerated and the index goes back
-        // to 0.
-        if (position == 624u)
-        {
-            GenerateEngineBlockB(engine);
-        }
-        else if (position >= 1248u)
-        {
-            GenerateEngineBlockA(engine);
-        }
-
-        uint index = *(uint*)engine;
-        // The read uses the index after any refill, because a refill may have reset it.
-        uint value = *(uint*)((byte*)engine + (int)(index * 4u) + 4);
-        *(uint*)engine = index + 1u;
-        // The first tempering shift is masked by a word stored at byte 4996, just past the
-        // 1248-word state. That word has to be set when the engine is seeded.
-        value ^= *(uint*)((byte*)engine + 4996) & value >> 11;
-        value ^= (value & 4282013869u) << 7;
-        value ^= (value & 4294958988u) << 15;
-        // The tempering steps must stay in this order. Together they make an invertible scramble
-        // of the raw state word.
-        return value >> 18 ^ value;
-    }
-
-    /// <summary>
     /// Iterator steps match element sizes: 4 for ints, uints and handles, 16 and 24 for the plain
     /// records, 52 for polygon points, and 80, 40 and 64 for the downsampling records.
     /// </summary>
@@ -916,95 +883,6 @@ internal partial class Module1
     {
         *(int*)iterator += 64;
         return iterator;
-    }
-
-    /// <summary>
-    /// Refills words 0..623 of the doubled state from words 624..1247, then resets the read index
-    /// to 0. The two loops and the final step together write 227 + 396 + 1 = 624 words.
-    /// </summary>
-    internal static unsafe void GenerateEngineBlockA(std.tr1.MersenneTwisterEngine* engine)
-    {
-        // Reads start at word 624 (4 + 624*4 = 2500), and each result is written 2496 bytes lower,
-        // at word 0 upward.
-        byte* current = (byte*)engine + 2500;
-        uint remaining = 227u;
-        do
-        {
-            byte* next = current + 4;
-            uint mixed = (uint)((*(int*)next ^ *(int*)current) & int.MaxValue ^ *(int*)current);
-            int magic = ((mixed & 1u) == 0u) ? 0 : -1727483681;
-            *(int*)(current - 2496) = *(int*)(current + 1588) ^ (int)(mixed >> 1) ^ magic;
-            current = next;
-            remaining--;
-        }
-        while (remaining > 0u);
-
-        // This second run starts at word 851. Its partner word wraps back to the freshly written
-        // low half (current - 3404), so it must run after the first loop.
-        current = (byte*)engine + 3408;
-        remaining = 396u;
-        do
-        {
-            byte* next = current + 4;
-            uint mixed = (uint)((*(int*)current ^ *(int*)next) & int.MaxValue ^ *(int*)current);
-            int magic = ((mixed & 1u) == 0u) ? 0 : -1727483681;
-            *(int*)(current - 2496) = *(int*)(current - 3404) ^ (int)(mixed >> 1) ^ magic;
-            current = next;
-            remaining--;
-        }
-        while (remaining > 0u);
-
-        // The last word pairs the top word of the buffer with word 0 to close the ring.
-        uint last = (uint)((*(int*)((byte*)engine + 4992) ^ *(int*)((byte*)engine + 4)) & int.MaxValue ^ *(int*)((byte*)engine + 4992));
-        int lastMagic = ((last & 1u) == 0u) ? 0 : -1727483681;
-        *(int*)((byte*)engine + 2496) = *(int*)((byte*)engine + 1588) ^ (int)(last >> 1) ^ lastMagic;
-        *(int*)engine = 0;
-    }
-
-    /// <summary>
-    /// Fills words 624..1247 from words 0..623 without touching the read index, so reading
-    /// continues at 624. The loop is unrolled six times: 104 * 6 = 624 words.
-    /// </summary>
-    internal static unsafe void GenerateEngineBlockB(std.tr1.MersenneTwisterEngine* engine)
-    {
-        // The first write lands at 1592 + 908 = 2500 bytes, which is word 624.
-        byte* current = (byte*)engine + 1592;
-        uint remaining = 104u;
-        do
-        {
-            uint word1 = *(uint*)(current - 1584);
-            uint mixed = (*(uint*)(current - 1588) ^ word1) & 2147483647u ^ *(uint*)(current - 1588);
-            int magic = ((mixed & 1u) == 0u) ? 0 : -1727483681;
-            *(int*)(current + 908) = (int)(mixed >> 1) ^ *(int*)current ^ magic;
-
-            uint word2 = *(uint*)(current - 1580);
-            mixed = (word2 ^ word1) & 2147483647u ^ word1;
-            magic = ((mixed & 1u) == 0u) ? 0 : -1727483681;
-            *(int*)(current + 912) = *(int*)(current + 4) ^ (int)(mixed >> 1) ^ magic;
-
-            uint word3 = *(uint*)(current - 1576);
-            mixed = (word3 ^ word2) & 2147483647u ^ word2;
-            magic = ((mixed & 1u) == 0u) ? 0 : -1727483681;
-            *(int*)(current + 916) = *(int*)(current + 8) ^ (int)(mixed >> 1) ^ magic;
-
-            uint word4 = *(uint*)(current - 1572);
-            mixed = (word4 ^ word3) & 2147483647u ^ word3;
-            magic = ((mixed & 1u) == 0u) ? 0 : -1727483681;
-            *(int*)(current + 920) = *(int*)(current + 12) ^ (int)(mixed >> 1) ^ magic;
-
-            uint word5 = *(uint*)(current - 1568);
-            mixed = (word5 ^ word4) & 2147483647u ^ word4;
-            magic = ((mixed & 1u) == 0u) ? 0 : -1727483681;
-            *(int*)(current + 924) = *(int*)(current + 16) ^ (int)(mixed >> 1) ^ magic;
-
-            mixed = (*(uint*)(current - 1564) ^ word5) & 2147483647u ^ word5;
-            magic = ((mixed & 1u) == 0u) ? 0 : -1727483681;
-            *(int*)(current + 928) = *(int*)(current + 20) ^ (int)(mixed >> 1) ^ magic;
-
-            current += 24;
-            remaining--;
-        }
-        while (remaining > 0u);
     }
 
     internal static unsafe void SwapBytes2(byte* _Left, byte* _Right)

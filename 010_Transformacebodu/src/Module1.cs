@@ -779,42 +779,6 @@ internal partial class Module1
   }
 
   /// <summary>
-  /// Polar method for normal samples: each accepted pair yields two values, one returned now and
-  /// one cached for the next call. The flag at offset 16 marks a cached value.
-  /// </summary>
-  internal static unsafe double NextGaussian(std.tr1.NormalDistribution* self, std.tr1.MersenneTwisterEngine* _Eng)
-  {
-    double value;
-    if (*(byte*)((nint)self + 16) != 0)
-    {
-      value = *(double*)((nint)self + 24);
-      *(sbyte*)((nint)self + 16) = 0;
-    }
-    else
-    {
-      // The engine's outputs are divided by 2^32 so they fall in [0, 1) before being mapped to
-      // [-1, 1).
-      double range = 4.29496729500000012E+09 - 0.0 + 1.0;
-      double radiusSquared, factor, second, first;
-
-      do
-      {
-        first = NextEngineValue(_Eng) / range * 2.0 - 1.0;
-        second = NextEngineValue(_Eng) / range * 2.0 - 1.0;
-        radiusSquared = second * second + first * first;
-      } while (!(radiusSquared < 1.0));
-      factor = Math.Sqrt(Math.Log(radiusSquared) * -2.0 / radiusSquared);
-      *(double*)((nint)self + 24) = factor * second;
-      *(sbyte*)((nint)self + 16) = 1;
-      value = factor * first;
-    }
-
-    // The standard sample is scaled by the factor at offset 8 and shifted by the value at offset
-    // 0; these match a standard deviation and a mean.
-    return *(double*)((nint)self + 8) * value + *(double*)self;
-  }
-
-  /// <summary>
   /// Adds two ints and reports overflow through atv with an error code instead of wrapping; the
   /// result is 0 in that case. The check assumes tLeft is not negative, since int.MaxValue - tLeft
   /// overflows otherwise.

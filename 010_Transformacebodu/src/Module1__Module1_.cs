@@ -100,39 +100,6 @@ internal partial class Module1
 		DestroyException((std.exception*)a);
 	}
 
-	internal unsafe static AffineMatrix* ResetMatrix(AffineMatrix* a)
-	{
-		SetIdentityMatrix(a);
-		return a;
-	}
-
-	/// <summary>
-	/// Ones go at double indexes 0, 5 and 10, which is a diagonal in rows of four. Every other
-	/// double up to offset 144 is zeroed.
-	/// </summary>
-	internal unsafe static void SetIdentityMatrix(AffineMatrix* a)
-	{
-		*(double*)a = 1.0;
-		*(double*)((nint)a + 8) = 0.0;
-		*(double*)((nint)a + 16) = 0.0;
-		*(double*)((nint)a + 24) = 0.0;
-		*(double*)((nint)a + 32) = 0.0;
-		*(double*)((nint)a + 40) = 1.0;
-		*(double*)((nint)a + 48) = 0.0;
-		*(double*)((nint)a + 56) = 0.0;
-		*(double*)((nint)a + 64) = 0.0;
-		*(double*)((nint)a + 72) = 0.0;
-		*(double*)((nint)a + 80) = 1.0;
-		*(double*)((nint)a + 88) = 0.0;
-		*(double*)((nint)a + 96) = 0.0;
-		*(double*)((nint)a + 104) = 0.0;
-		*(double*)((nint)a + 112) = 0.0;
-		*(double*)((nint)a + 120) = 0.0;
-		*(double*)((nint)a + 144) = 0.0;
-		*(double*)((nint)a + 136) = 0.0;
-		*(double*)((nint)a + 128) = 0.0;
-	}
-
 	internal unsafe static uint GetPrivateProfileString(sbyte* lpAppName, sbyte* lpKeyName, sbyte* lpDefault, sbyte* lpReturnedString, uint nSize, sbyte* lpFileName)
 	{
 		return GetPrivateProfileStringA(lpAppName, lpKeyName, lpDefault, lpReturnedString, nSize, lpFileName);
@@ -1071,39 +1038,6 @@ internal partial class Module1
 	{
 		// Elements are 80 bytes.
 		return (uint)(*(int*)((nint)a + 4) - *(int*)a) / 80u;
-	}
-
-	internal unsafe static NormalDistribution* InitNormalDistribution(NormalDistribution* a, double _Mean0, double _Sigma0)
-	{
-		*(double*)a = _Mean0;
-		*(double*)((nint)a + 8) = _Sigma0;
-		*(sbyte*)((nint)a + 16) = 0;
-		*(double*)((nint)a + 24) = 0.0;
-		return a;
-	}
-
-	internal unsafe static MersenneTwisterEngine* SeedMersenneTwister(MersenneTwisterEngine* a, uint _X0, uint _Dxarg, uint _Fxarg)
-	{
-		*(int*)((nint)a + 4996) = (int)_Dxarg;
-		*(int*)((nint)a + 4) = (int)_X0;
-		uint num = _X0;
-		int num2 = 1;
-		MersenneTwisterEngine* ptr = (MersenneTwisterEngine*)((nint)a + 8);
-		// Words 1 to 623 land from offset 8 onward. Word 0 is the seed itself, already stored at
-		// offset 4.
-		do
-		{
-			// Each state word is derived from the previous one: x[i] = i + f * (x[i-1] ^ (x[i-1]
-			// >> 30)), wrapping at 32 bits. For seed 5, x[1] = 1 + 5 * f, because 5 >> 30 is 0.
-			int num3 = num2 + (int)((num >> 30) ^ num) * (int)_Fxarg;
-			*(int*)ptr = num3;
-			num = (uint)num3;
-			num2++;
-			ptr = (MersenneTwisterEngine*)((nint)ptr + 4);
-		}
-		while (num2 < 624);
-		*(int*)a = 624;
-		return a;
 	}
 
 	internal unsafe static void ResetEngine(StdString* a)

@@ -8,11 +8,9 @@ using System.Windows.Forms;
 using WmsDownL;
 
 using CyraDex.Lib;
-using CyraDex.Lib.Wpf;
 
 
 using BriteLor.CodeProject.Dialog;
-using BriteLor.Common;
 using BriteLor;
 
 namespace WmsTree2

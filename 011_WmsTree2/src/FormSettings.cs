@@ -8,7 +8,6 @@ using BriteLor;
 using BriteLor.CodeProject.Dialog;
 
 using CyraDex.Lib;
-using CyraDex.Lib.Wpf;
 
 using System.Reflection;
 using WmsTree2.Properties;

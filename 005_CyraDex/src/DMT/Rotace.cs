@@ -9,6 +9,16 @@ namespace CyraDex.DMT
 	/// </summary>
 	public unsafe class Rotace : IDisposable
 	{
+		/// <summary>
+		/// Alokuje pracovní stav a začne rotaci kolem bodu iBod.
+		/// </summary>
+		public Rotace(int tdmtd, short a, int iBod, RotaceSmer smer)
+		{
+			modelTdmtd = tdmtd;
+			cisbo = iBod;
+			rot = (Tdmtrot*)Module1.malloc((uint)sizeof(Tdmtrot));
+			Module1.dmtrotini(rot, tdmtd, a, iBod, (int)smer);
+		}
 		unsafe public void dmtrot()
 		{
 			Module1.dmtrot(rot);

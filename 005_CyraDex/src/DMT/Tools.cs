@@ -18,6 +18,19 @@ namespace CyraDex.DMT
             Module1.ridicibodyNoPasek();
         }
 
+        /// <summary>
+        /// Přegeneruje trojúhelníkovou síť modelu (.bpr .trj .hrn .rbo .prt .ggp) z jeho bodů.
+        /// </summary>
+        public static void PregenerovatModel(string modelName)
+        {
+            var key = new System.Diagnostics.Process();
+            key.StartInfo.FileName = DmtPath.GetSharedDmtPath("GenDMT32.exe");
+            key.StartInfo.UseShellExecute = false;
+            key.StartInfo.Arguments = "/r \"" + modelName + "\"";
+            key.Start();
+            key.WaitForExit();
+        }
+
         public static double Obstr3d(double x1, double y1, double z1, double x2, double y2, double z2, double x3, double y3, double z3)
         {
             return Module1.obstr3d(x1, y1, z1, x2, y2, z2, x3, y3, z3);

@@ -53,7 +53,8 @@ namespace Verze
 
                 string x1 = DmtPath.GetLocalDmtPath("verze.xml");
                 System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
-                System.Uri u1 = new Uri("http://dmt.vendor.example/verze.xml");
+                // Adresa: dmt.ini v lokální složce, [Sluzby] verze.
+                System.Uri u1 = new Uri(Ini.ReadFromIni(DmtPath.GetDmtIniName(), "Sluzby", "verze", "http://dmt.vendor.example/verze.xml"));
                 using (System.Net.WebClient wc = new System.Net.WebClient())
                 {
                     wc.DownloadFileCompleted += delegate (object sen, System.ComponentModel.AsyncCompletedEventArgs ee) {
@@ -78,7 +79,7 @@ namespace Verze
                                 int mm = 0;
                                 if (v > instalVer)
                                 {
-                                    using (RegistryKey rk = Registry.CurrentUser.OpenSubKey(DmtPath.RenmeRexRegName("ver"), true))
+                                    using (RegistryKey rk = Registry.CurrentUser.CreateSubKey(DmtPath.RenmeRexRegName("ver")))
                                     {
                                         Object oh = rk.GetValue("HVer");
                                         if (oh != null)

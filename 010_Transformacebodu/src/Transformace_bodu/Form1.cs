@@ -1060,6 +1060,102 @@ public partial class Form1 : Form
 		}
 		
 		/// <summary>
+		/// Transformuje body vstupního modelu klíčem z kolonek, přidá náhodnou chybu N(0, sigma)
+		/// a zapíše cílový model; klíč uloží do jeho .dmi do sekce [Klic].
+		/// </summary>
+		private unsafe void OK_click(object sender, System.EventArgs e)
+		{
+			if (!infiledlg.Proceed() || !outfiledlg.Proceed())
+				return;
+			this.Cursor = Cursors.WaitCursor;
+			KlicFromDialog();
+			double* k = (double*)klic;
+			string vstup = CyraDex.Lib.Tool.GetName(infiledlg.ComText());
+			string vystup = CyraDex.Lib.Tool.GetName(outfiledlg.ComText());
+
+			// std::mt19937 nasazený časem, pro každou osu normální rozdělení se sigmou ze slotů 16-18.
+			std.tr1.MersenneTwisterEngine eng;
+			std.tr1.NormalDistribution chX, chY, chZ;
+			Module1.SeedMersenneTwister(&eng, (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds(), 0xFFFFFFFFu, 1812433253u);
+			Module1.InitNormalDistribution(&chX, 0, k[16]);
+			Module1.InitNormalDistribution(&chY, 0, k[17]);
+			Module1.InitNormalDistribution(&chZ, 0, k[18]);
+
+			CyraDex.DMT.Model vst = new CyraDex.DMT.Model(vstup, LockMode._MBF_LOCK, What._DMTD_BO);
+			CyraDex.DMT.Model vys = new CyraDex.DMT.Model(vystup, LockMode._MBF_LOCK, What._DMTD_BO, What._DMTD_BO, What._DMTD_BO, What._DMTD_BO);
+			int max = vst.maxbo();
+			for (int i = 1; i <= max; i++)
+			{
+				Tbo b = vst.getbo(i);
+				double x = b.x, y = b.y, z = b.z;
+				b.x = k[0] * x + k[1] * y + k[2] * z + k[3] + Module1.NextGaussian(&chX, &eng);
+				b.y = k[4] * x + k[5] * y + k[6] * z + k[7] + Module1.NextGaussian(&chY, &eng);
+				b.z = k[8] * x + k[9] * y + k[10] * z + k[11] + Module1.NextGaussian(&chZ, &eng);
+				vys.putbo(b, i);
+			}
+			vys.dmtdend();
+			vst.dmtdend();
+			WriteKlc(vystup + ".dmi");
+			if (checkZachovatHrany.Checked)
+				RegenerateOrPrevzit(vystup, klic);
+			this.Cursor = Cursors.Default;
+			Close();
+		}
+
+		/// <summary>
+		/// Klíč, který otočí rovinu proloženou body vstupního modelu (nejmenší čtverce, z = a*x + b*y + c)
+		/// kolem jejího těžiště do vodorovné polohy.
+		/// </summary>
+		private unsafe void buttonSklop_Click(object sender, System.EventArgs e)
+		{
+			if (!infiledlg.Proceed())
+				return;
+			KlicFromDialog();
+			CyraDex.DMT.Model model = new CyraDex.DMT.Model(CyraDex.Lib.Tool.GetName(infiledlg.ComText()), LockMode._MBF_LOCK, What._DMTD_BO);
+			int max = model.maxbo(), n = 0;
+			double tx = 0, ty = 0, tz = 0;
+			for (int i = 1; i <= max; i++)
+			{
+				model.bod.get(i);
+				if (model.bod.typ == TypBodu._ZRUSBO) continue;
+				tx += model.bod.x; ty += model.bod.y; tz += model.bod.z; n++;
+			}
+			tx /= n; ty /= n; tz /= n;
+			// Normální rovnice v souřadnicích vztažených k těžišti (matice N, pravá strana r).
+			double* N = stackalloc double[9];
+			double* r = stackalloc double[3];
+			double* abc = stackalloc double[3];
+			double* v = stackalloc double[3];
+			for (int i = 0; i < 9; i++) N[i] = 0;
+			for (int i = 0; i < 3; i++) r[i] = 0;
+			for (int i = 1; i <= max; i++)
+			{
+				model.bod.get(i);
+				if (model.bod.typ == TypBodu._ZRUSBO) continue;
+				v[0] = model.bod.x - tx; v[1] = model.bod.y - ty; v[2] = 1;
+				for (int j = 0; j < 3; j++)
+				{
+					for (int m = 0; m < 3; m++) N[j * 3 + m] += v[j] * v[m];
+					r[j] += v[j] * (model.bod.z - tz);
+				}
+			}
+			model.dmtdend();
+			if (Module1.InvertMatrixLU(klic, N, 3) != 0)
+			{
+				MessageBox.Show("Body modelu neurčují rovinu.", "", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				return;
+			}
+			Module1.MultiplyMatrixVectors(klic, abc, N, r, 3, 3, 1);
+			// Normála (-a, -b, 1) se otočí do svislice kolem osy (-b, a, 0).
+			double sklon = Math.Sqrt(abc[0] * abc[0] + abc[1] * abc[1]);
+			if (sklon > 0)
+				FormOsaUhel.Otoceni(klic, tx, ty, tz, -abc[1], abc[0], 0, Math.Atan(sklon));
+			else
+				FormOsaUhel.Otoceni(klic, tx, ty, tz, 0, 0, 1, 0);
+			KlicToDialog();
+		}
+
+		/// <summary>
 		/// Keeping edges resets the key to identity, hides the Z terms of X' and Y', and disables
 		/// rotation, plane tilt and inversion, so X' and Y' depend only on X and Y.
 		/// </summary>

@@ -315,6 +315,35 @@ namespace Transformace_bodu
 			klic->B1=x2-pozmer*y1-cosu*x1;
 		}
 
+
+		unsafe void Klic3pary()
+		{
+			Module1.atp(klic);
+			identGrid.RowCount = 3;
+
+			// Afinní klíč X' = A00*X + A01*Y + B0, Y' = A10*X + A11*Y + B1 ze soustavy tří rovnic
+			// [X Y 1] pro každý pár; sloupce mřížky jsou Y, X, Y', X'.
+			double* mat = stackalloc double[9];
+			double* prave = stackalloc double[6];
+			double* vysl = stackalloc double[6];
+			for (int i = 0; i < 3; i++)
+			{
+				mat[i * 3] = GetCell(i, 1);
+				mat[i * 3 + 1] = GetCell(i, 0);
+				mat[i * 3 + 2] = 1;
+				prave[i * 2] = GetCell(i, 3);
+				prave[i * 2 + 1] = GetCell(i, 2);
+			}
+			if (Module1.InvertMatrixLU(klic, mat, 3) != 0)
+				throw new Exception("Identické body leží na přímce, afinní klíč nelze určit.");
+			Module1.MultiplyMatrixVectors(klic, vysl, mat, prave, 3, 3, 2);
+			klic->A00=vysl[0];
+			klic->A01=vysl[2];
+			klic->B0=vysl[4];
+			klic->A10=vysl[1];
+			klic->A11=vysl[3];
+			klic->B1=vysl[5];
+		}
 		
 		double GetCell(int iRow, int iCol)
 		{

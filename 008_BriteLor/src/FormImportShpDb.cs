@@ -5,10 +5,18 @@ using System.Windows.Forms;
 
 namespace BriteLor
 {
-    public partial class FormVyberCombo2 : Form
+    public partial class FormImportShpDb : Form
     {
         public int sel;
-        public FormVyberCombo2(string[] sloupce)
+        /// <summary>
+        /// Jen otázka na databázové informace (Eroze.ShowImportShpDb), bez výběru sloupce.
+        /// </summary>
+        public FormImportShpDb()
+        {
+            InitializeComponent();
+            groupSl.Visible = false;
+        }
+        public FormImportShpDb(string[] sloupce)
         {
             InitializeComponent();
             var list = sloupce.ToList();

@@ -1,6 +1,6 @@
 namespace BriteLor
 {
-    partial class FormVyberCombo2
+    partial class FormImportShpDb
     {
         private System.ComponentModel.IContainer components = null;
 
@@ -92,7 +92,7 @@ namespace BriteLor
             this.groupSl.TabIndex = 12;
             this.groupSl.TabStop = false;
             // 
-            // FormVyberCombo2
+            // FormImportShpDb
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
@@ -101,7 +101,7 @@ namespace BriteLor
             this.Controls.Add(this.checkDB);
             this.Controls.Add(this.buttonOk);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
-            this.Name = "FormVyberCombo2";
+            this.Name = "FormImportShpDb";
             this.Text = "Import SHP";
             this.groupSl.ResumeLayout(false);
             this.groupSl.PerformLayout();

@@ -1,0 +1,71 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using System.Windows.Forms;
+using BriteLor;
+using Xunit;
+
+namespace Tests.BriteLorJobs
+{
+    public class UlohyTests
+    {
+        [Fact]
+        public void PythonSkriptyZapisouVystupALog()
+        {
+            using (var t = new TempDir())
+            {
+                File.WriteAllText(t.File("bbox.txt"), "20 10\n40 30\n");
+                Directory.CreateDirectory(t.File("WmsCache"));
+                PythonRunner.ExecuteWPS(t.File("bbox.txt"), t.File("srazky.csv"), "N2");
+                PythonRunner.ExecuteWFS(t.File("bbox.txt"), t.File("bpej.json"), "/usr/bin");
+                Assert.Equal("x;y;Nx;uhrn\n20.0;10.0;N2;\n40.0;30.0;N2;\n", File.ReadAllText(t.File("srazky.csv")));
+                Assert.Contains("periodicita N2", File.ReadAllText(t.File("WmsCache/wps_rain.log")));
+                Assert.Contains("\"bbox\": [20.0, 10.0, 40.0, 30.0]", File.ReadAllText(t.File("bpej.json")));
+                Assert.Contains("BBOX=20.0,10.0,40.0,30.0", File.ReadAllText(t.File("WmsCache/wfs_bpej.log")));
+            }
+        }
+
+        [Fact]
+        public void LandXmlNaBodyAHrany()
+        {
+            using (var t = new TempDir())
+            {
+                File.WriteAllText(t.File("t.xml"), "<LandXML xmlns=\"http://www.landxml.org/schema/LandXML-1.2\"><Surfaces>" +
+                    "<Surface name=\"Teren\"><Definition><Pnts><P id=\"1\">1000 2000 300</P><P id=\"2\">1000 2010 301.5</P>" +
+                    "<P id=\"3\">1010 2000 302</P></Pnts><Faces><F>1 2 3</F><F i=\"1\">3 2 1</F></Faces></Definition></Surface>" +
+                    "</Surfaces></LandXML>");
+                var x = new AtlasLandXML(t.File("t.xml"));
+                Assert.Equal(new[] { "Teren" }, x.GetSurfacesNames());
+                Assert.True(x.WriteSurface("Teren", t.File("t"), new List<int> { 2 }));
+                Assert.Equal("1 2000 -1000 300\n2 2010 -1000 301.5\n3 2000 -1010 302\n", File.ReadAllText(t.File("t.pbd")));
+                Assert.Equal(".p\n1\n2\n.p\n2\n3\n.p\n3\n1\n", File.ReadAllText(t.File("t.psp")));
+            }
+        }
+
+        [Fact]
+        public void LogovaciOknoAPrubeh()
+        {
+            using (var f = new FormLogger())
+            {
+                f.Show();
+                f.SetTitle("Import");
+                f.SetMaxProgress(12);
+                f.Log("první");
+                f.Log("druhý");
+                f.SetProgress(3);
+                Assert.Equal("Import", f.Text);
+                Assert.EndsWith("první" + System.Environment.NewLine + "druhý", f.Controls.Find("logger", true)[0].Text);
+                Assert.Equal(25, ((ProgressBar)f.Controls.Find("progress", true)[0]).Value);
+            }
+        }
+
+        [Fact]
+        public void PenderCekaNaPraciVOkne()
+        {
+            int hotovo = 0;
+            Pender.Exec(() => { Thread.Sleep(300); hotovo++; }, "Komprimuji");
+            Pender.Exec(() => hotovo++, "Rychlá práce");
+            Assert.Equal(2, hotovo);
+        }
+    }
+}

@@ -1,0 +1,90 @@
+using System.IO;
+using CyraDex.DMT;
+using CyraDex.Lib;
+using Xunit;
+using DmtTools = CyraDex.DMT.Tools;
+
+namespace Tests.CyraDexDmt
+{
+    public class DmtTests
+    {
+        private static string Pbd(TempDir t)
+        {
+            string pbd = t.File("teren.pbd");
+            File.WriteAllLines(pbd, new[] { "1 0 0 1", "2 10 0 2", "3 0 10 3", "4 10 10 4", "5 5 5 5" });
+            return pbd;
+        }
+
+        [Fact]
+        public void ModelZapsanyPresNahraduSeOtevreAExportuje()
+        {
+            using (var t = new TempDir())
+            {
+                string m = t.File("maly");
+                var nov = new Model(m, LockMode._MBF_LOCK, What._DMTD_BO, What._DMTD_BO, What._DMTD_BO, What._DMTD_BO);
+                nov.putbo(new Tbo { x = 100.5, y = 200.25, z = 3 }, 1);
+                nov.putbo(new Tbo { x = 101, y = 201, z = 0.5 }, 2);
+                nov.dmtdend();
+
+                // 008 FormDownsampleBase: otevřít a spočítat body
+                var M = new Model(m, LockMode.acDMT_lck_SHU, What.acDMT_BOD);
+                Assert.Equal(2, M.maxbo());
+                Assert.Equal(101, M.getbo(2).x);
+                // 010: bod po bodu čtení a zápis
+                M.bod.get(1);
+                M.bod.z = 7;
+                M.bod.put(1);
+                M.dmtdend();
+
+                Model.ToPbd(m, null);
+                Assert.Equal(new[] { "1 200.250 100.500 7.000", "2 201.000 101.000 0.500" }, File.ReadAllLines(m + ".pbd"));
+                Model.ToXyz(m);
+                Assert.Equal(new[] { "100.500 200.250 7.000", "101.000 201.000 .500" }, File.ReadAllLines(m + ".xyz"));
+                Model.BodToPbd(m + ".bod", t.File("b.pbd"));
+                Assert.Equal(new[] { "4 200.250 100.500 7.000", "7 201.000 101.000 0.500" }, File.ReadAllLines(t.File("b.pbd")));
+            }
+        }
+
+        [Fact]
+        public void GenerRunDaModelSHranamiATrojuhelniky()
+        {
+            using (var t = new TempDir())
+            {
+                File.WriteAllText(t.File("GenNet1.dmi"), "");
+                Generace.GenerRun(Pbd(t));
+                var M = new Model(t.File("teren"), LockMode._MBF_LOCK, What._DMTD_BO);
+                Assert.Equal(5, M.maxbo());
+                Assert.Equal(8, M.maxhr());
+                Assert.Equal(4, M.maxtr());
+                M.bod.get(4);
+                Assert.Equal(new[] { 10.0, 10.0, 4.0 }, new[] { M.bod.x, M.bod.y, M.bod.z });
+                // každá hrana trojúhelníku 1 ho uvádí jako sousední
+                M.troj.get(1);
+                foreach (int h in new[] { M.troj.ih0, M.troj.ih1, M.troj.ih2 })
+                {
+                    M.hrana.get(h);
+                    Assert.Contains(1, new[] { M.hrana.it1, M.hrana.it2 });
+                }
+                Assert.Equal("4", M.NazevBodu(4));
+                M.dmtdend();
+            }
+        }
+
+        [Fact]
+        public void PregenerovatModelNecha6Souboru()
+        {
+            using (var t = new TempDir())
+            {
+                File.WriteAllText(t.File("GenNet1.dmi"), "");
+                Generace.GenerRun(Pbd(t));
+                string m = t.File("teren");
+                foreach (string p in new[] { ".bpr", ".trj", ".hrn", ".rbo", ".prt", ".ggp" })
+                    File.Delete(m + p);
+                DmtTools.PregenerovatModel(m);
+                foreach (string p in new[] { ".bpr", ".trj", ".hrn", ".rbo", ".prt", ".ggp" })
+                    Assert.True(File.Exists(m + p), p);
+                Assert.Equal(8 * 18, new FileInfo(m + ".hrn").Length);
+            }
+        }
+    }
+}

@@ -1,0 +1,60 @@
+extern alias part;
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Tests.part
+{
+    public unsafe class PartTests
+    {
+        /// <summary>Connection string na port 127.0.0.1, kde nikdo neposlouchá.</summary>
+        static string NedostupnyServer()
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return "Server=127.0.0.1," + port + ";Connect Timeout=3;User ID=sa;Password=x";
+        }
+
+        /// <summary>Spustí akci a každé modální okno, které mezitím vyskočí, zavře s danou odpovědí; vrátí jejich počet.</summary>
+        internal static int Odpovez(DialogResult odpoved, Action akce)
+        {
+            var zodpovezena = new HashSet<Form>();
+            var t = new Timer { Interval = 200 };
+            t.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms)
+                    if (f.Modal && zodpovezena.Add(f)) { f.DialogResult = odpoved; break; }
+            };
+            t.Start();
+            try { akce(); } finally { t.Stop(); t.Dispose(); }
+            return zodpovezena.Count;
+        }
+
+        [Fact]
+        public void DbReaderNet_GetTableRowCount_nedostupny_server_vrati_minus1()
+        {
+            Assert.Equal(-1, new part::DbReaderNet(NedostupnyServer()).GetTableRowCount("geobaze"));
+        }
+
+        [Fact]
+        public void SqlReaderManaged_Open_nedostupny_server_vrati_false_a_Ne_vypne_hlaseni()
+        {
+            var rd = new part::SqlReaderManaged();
+            IntPtr cs = Marshal.StringToHGlobalAnsi(NedostupnyServer()), sel = Marshal.StringToHGlobalAnsi("SELECT a FROM t");
+            rd.Initialize((sbyte*)cs, (sbyte*)sel, part::ISqlReader.eTableType.EXTERNALHYDROGEOLOGIE);
+            bool res = true;
+            Assert.Equal(1, Odpovez(DialogResult.No, () => res = rd.Open()));
+            Assert.False(res);
+            // Odpověď Ne vypnula hlášení této kategorie: druhý pokus už okno neukáže.
+            Assert.Equal(0, Odpovez(DialogResult.No, () => res = rd.Open()));
+            Assert.False(res);
+            Marshal.FreeHGlobal(cs); Marshal.FreeHGlobal(sel);
+        }
+    }
+}
