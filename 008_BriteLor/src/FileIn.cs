@@ -70,9 +70,7 @@ namespace BriteLor
                     return false;
                 }
             }
-            else if (IsDirectory)
-                Directory.CreateDirectory(path);
-            else
+            else if (!IsDirectory)
             {
                 string dir = Path.GetDirectoryName(Path.GetFullPath(path));
                 if (!Directory.Exists(dir))

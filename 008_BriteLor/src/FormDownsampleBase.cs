@@ -112,7 +112,7 @@ namespace BriteLor
 				}
 
 				// Clipping needs the box both checked and enabled.
-				if (checkOmezitPlg.Checked && checkOmezitPlg.Enabled) useTmp = true;
+				useTmp = checkOmezitPlg.Checked && checkOmezitPlg.Enabled;
 
 				progressBar1.Visible = true;
 				Cursor = Cursors.WaitCursor;
@@ -138,6 +138,7 @@ namespace BriteLor
 				{
 					// The .bod/.dmi pair is copied so the clip acts on copies, leaving the input
 					// model untouched. An earlier run without clipping left the input in tmpBod.
+					tmpBod = DmtPath.GetLocalDmtPath("TmpStBeBod.bod");
 					File.Copy(filInBod, tmpBod, true);
 
 					string filInDmi = Path.ChangeExtension(filInBod, "dmi");
@@ -220,6 +221,8 @@ namespace BriteLor
 		{
 			Cursor = Cursors.Default;
 			progressBar1.Visible = false;
+			if (e.Error != null)
+				MessageBox.Show(e.Error.Message);
 			if (workIsOK)
 			{
 				MessageBox.Show("Hotovo");

@@ -39,7 +39,11 @@ static unsafe partial class Program
             case "ffd": r = M.ffd(C(p[0])); break;                           // <model>
             case "ffg": r = M.ffg(C(p[0])); break;                           // <model>
             case "ffj": r = M.ffj(); break;
-            case "ffl": M.ffl(int.Parse(p[0])); break;                       // <instalovaná verze>
+            case "ffl":                                                      // <instalovaná verze> [sekundy běhu hostitele]
+                M.ffl(int.Parse(p[0]));
+                // Hostitel běží dál: kontrola verze doběhne na pozadí.
+                System.Threading.Thread.Sleep(p.Length > 1 ? int.Parse(p[1]) * 1000 : 0);
+                break;
             case "ffm": r = M.ffm(C(p[0]), C(p[1])); break;                  // <nový> <starý>
             case "ffn": M.ffn(C(p[0])); break;                               // <xlsx>
             case "ffo": r = M.ffo(C(p[0])); break;                           // <xlsx>
