@@ -80,6 +80,8 @@ namespace Morfometrie
             {
                 Stopwatch time = new Stopwatch();
                 time.Start();
+                // Values set from the ini or typed before Enter raise no Leave, so the line is rebuilt here.
+                allLeave(null, EventArgs.Empty);
 
                 this.Cursor = System.Windows.Forms.Cursors.WaitCursor;
                 // WaitCursor is already set, so every early return must restore the default
@@ -136,7 +138,6 @@ namespace Morfometrie
                             {
                                 bg.ReportProgress(ee.percentage, ee.actionName);
                             };
-                            // retString is used as last built by allLeave and is not rebuilt here.
                             // A null separator splits on any whitespace, and RemoveEmptyEntries
                             // drops the leading space that every " key=value" pair starts with.
                             string[] retParam = this.retString.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
@@ -344,6 +345,7 @@ namespace Morfometrie
             nBox.Value = (decimal)n;
             inRes.Value = (decimal)res;
             checkPocatek.Checked = Pocatek;
+            novaKapka.Checked = Ini.ReadFromIniBool(iniFile, "LastChoice", "inNovaKapka", false, false);
             minXBox.Text = minx;
             minYBox.Text = miny;
             int idx = Ini.ReadFromIniInt(iniFile, "LastChoice", "bpejCol", -1, false);

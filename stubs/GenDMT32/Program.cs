@@ -30,7 +30,8 @@ namespace GenDMT32
                 var jmena = new List<string>();
                 for (int i = 0; i < args.Length; i++)
                 {
-                    if (args[i].StartsWith("/"))
+                    // přepínač je "/" a písmena (cesta v Linuxu také začíná "/")
+                    if (System.Text.RegularExpressions.Regex.IsMatch(args[i], "^/[A-Za-z]+$"))
                     {
                         prepinace.Add(args[i].ToLowerInvariant());
                         if (args[i].ToLowerInvariant() == "/ini")

@@ -19,6 +19,8 @@ static unsafe partial class Program
             Console.WriteLine("Použití: Host <úloha> [argumenty...]  (úlohy viz README)");
             return 1;
         }
+        // tar je jako ve Windows bsdtar (rozbalí i zip): složka bsdtar vedle programu jde v PATH první.
+        Environment.SetEnvironmentVariable("PATH", System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "bsdtar") + System.IO.Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
         string[] p = new string[a.Length - 1];
         Array.Copy(a, 1, p, 0, p.Length);
         object r = null;

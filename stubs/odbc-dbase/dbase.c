@@ -6,7 +6,7 @@
  * OdbcDataAdapter.Fill dotazu "select * from [<jméno>.dbf]": připojení, provedení dotazu,
  * popis sloupců (jméno, typ), procházení řádků a čtení hodnot.
  * Čte hlavičku .dbf (dBASE III a novější), popisy polí a záznamy (smazané přeskakuje).
- * Funkce s W (Unicode) převádí na tyto správce ovladačů unixODBC.
+ * Volání funkcí s W (Unicode) na tyto převádí správce ovladačů unixODBC.
  *
  * Sestavení: gcc -shared -fPIC -O2 -o libdbaseodbc.so dbase.c
  * Registrace: register.sh
@@ -23,7 +23,7 @@
 #include <iconv.h>
 
 typedef struct { char state[6]; char msg[512]; int has; } Diag;
-typedef struct { Diag diag; SQLINTEGER ver; } Env;
+typedef struct { Diag diag; } Env;
 typedef struct { Diag diag; char dir[4096]; } Dbc;
 typedef struct { char name[12]; char type; int len, dec, off; } Field;
 typedef struct {
@@ -65,11 +65,11 @@ static SQLRETURN out_str(Diag *d, const char *s, SQLPOINTER buf, SQLLEN buflen, 
     return SQL_SUCCESS;
 }
 
-/* ---------- handles ---------- */
+/* ---------- úchyty ---------- */
 
 SQLRETURN SQL_API SQLAllocHandle(SQLSMALLINT type, SQLHANDLE in, SQLHANDLE *out)
 {
-    if (type == SQL_HANDLE_ENV) { *out = calloc(1, sizeof(Env)); ((Env *)*out)->ver = SQL_OV_ODBC3; return SQL_SUCCESS; }
+    if (type == SQL_HANDLE_ENV) { *out = calloc(1, sizeof(Env)); return SQL_SUCCESS; }
     if (type == SQL_HANDLE_DBC) { *out = calloc(1, sizeof(Dbc)); return SQL_SUCCESS; }
     if (type == SQL_HANDLE_STMT) {
         Stmt *s = calloc(1, sizeof(Stmt));
@@ -102,11 +102,7 @@ SQLRETURN SQL_API SQLFreeStmt(SQLHSTMT h, SQLUSMALLINT opt)
     return SQL_SUCCESS;
 }
 
-SQLRETURN SQL_API SQLSetEnvAttr(SQLHENV h, SQLINTEGER attr, SQLPOINTER val, SQLINTEGER len)
-{
-    if (attr == SQL_ATTR_ODBC_VERSION) ((Env *)h)->ver = (SQLINTEGER)(SQLLEN)val;
-    return SQL_SUCCESS;
-}
+SQLRETURN SQL_API SQLSetEnvAttr(SQLHENV h, SQLINTEGER attr, SQLPOINTER val, SQLINTEGER len) { return SQL_SUCCESS; }
 
 SQLRETURN SQL_API SQLSetConnectAttr(SQLHDBC h, SQLINTEGER attr, SQLPOINTER val, SQLINTEGER len) { return SQL_SUCCESS; }
 SQLRETURN SQL_API SQLSetStmtAttr(SQLHSTMT h, SQLINTEGER attr, SQLPOINTER val, SQLINTEGER len) { return SQL_SUCCESS; }
@@ -118,7 +114,7 @@ SQLRETURN SQL_API SQLGetConnectAttr(SQLHDBC h, SQLINTEGER attr, SQLPOINTER val, 
     return SQL_SUCCESS;
 }
 
-/* ---------- connection ---------- */
+/* ---------- připojení ---------- */
 
 /* Najde hodnotu klíče (bez ohledu na velikost písmen) v "Klic=hodnota;Klic2={hodnota}". */
 static int conn_value(const char *cs, const char *key, char *val, size_t size)
@@ -174,7 +170,7 @@ SQLRETURN SQL_API SQLGetInfo(SQLHDBC h, SQLUSMALLINT type, SQLPOINTER val, SQLSM
     return err(&d->diag, "HY096", "Nepodporovaný typ informace", NULL, SQL_ERROR);
 }
 
-/* ---------- reading the .dbf ---------- */
+/* ---------- čtení .dbf ---------- */
 
 /* Jazykový ovladač v bajtu 29 hlavičky určuje kódovou stránku textů. */
 static const char *ldid_charset(int ldid)
@@ -280,7 +276,7 @@ static int cell(Stmt *s, int col, char *txt, size_t size)
     return txt[0] != 0 && txt[0] != '*';
 }
 
-/* ---------- statements ---------- */
+/* ---------- příkazy ---------- */
 
 static int word(const char **p, const char *w)
 {
@@ -405,7 +401,7 @@ SQLRETURN SQL_API SQLGetData(SQLHSTMT h, SQLUSMALLINT col, SQLSMALLINT ctype, SQ
     return SQL_SUCCESS;
 }
 
-/* ---------- diagnostics ---------- */
+/* ---------- diagnostika ---------- */
 
 SQLRETURN SQL_API SQLGetDiagRec(SQLSMALLINT type, SQLHANDLE h, SQLSMALLINT rec, SQLCHAR *state, SQLINTEGER *native,
     SQLCHAR *msg, SQLSMALLINT buflen, SQLSMALLINT *len)

@@ -65,6 +65,7 @@ namespace Tests.BriteLorJobs
         public readonly List<string> Cesty = new List<string>();
         public readonly List<string> Tela = new List<string>();
         private readonly HttpListener listener = new HttpListener();
+        private readonly Thread vlakno;
 
         public Server(Func<HttpListenerRequest, byte[]> odpoved)
         {
@@ -75,7 +76,7 @@ namespace Tests.BriteLorJobs
             Url = "http://127.0.0.1:" + port + "/";
             listener.Prefixes.Add(Url);
             listener.Start();
-            new Thread(() =>
+            vlakno = new Thread(() =>
             {
                 while (listener.IsListening)
                 {
@@ -96,12 +97,15 @@ namespace Tests.BriteLorJobs
                     {
                     }
                 }
-            }) { IsBackground = true }.Start();
+            }) { IsBackground = true };
+            vlakno.Start();
         }
 
         public void Dispose()
         {
+            listener.Stop();
             listener.Close();
+            vlakno.Join();
         }
     }
 }

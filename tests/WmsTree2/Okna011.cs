@@ -88,7 +88,14 @@ namespace Tests.WmsTree2
                     return;
                 }
                 if (fronta.Count == 0) { timer.Stop(); return; }
-                if (f != null && fronta.Peek()(f)) fronta.Dequeue();
+                try
+                {
+                    if (f != null && fronta.Peek()(f)) fronta.Dequeue();
+                }
+                catch (Exception)
+                {
+                    konec = DateTime.MinValue;  // chyba kroku: scénář skončí při příštím tiku
+                }
             };
             timer.Start();
         }
@@ -115,9 +122,8 @@ namespace Tests.WmsTree2
         {
             return f =>
             {
-                FieldInfo o = f.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic);
-                if (o == null || !(o.GetValue(f) is FileDialog)) return false;
-                object d = o.GetValue(f);
+                if (f.GetType().Name != "DialogForm" || !(Pole<object>(f, "owner") is FileDialog)) return false;
+                object d = Pole<object>(f, "owner");
                 Pole<ComboBox>(d, "fileNameComboBox").Text = cesta;
                 Button b = Pole<Button>(d, "openSaveButton");
                 f.BeginInvoke((Action)(() => b.PerformClick()));
@@ -127,7 +133,11 @@ namespace Tests.WmsTree2
 
         public static T Pole<T>(object o, string jmeno)
         {
-            return (T)o.GetType().GetField(jmeno, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
+            for (Type t = o.GetType(); ; t = t.BaseType)
+            {
+                FieldInfo fi = t.GetField(jmeno, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (fi != null) return (T)fi.GetValue(o);
+            }
         }
 
         public static void Klik(Form f, string tlacitko)
