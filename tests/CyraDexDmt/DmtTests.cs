@@ -1,4 +1,6 @@
+using System;
 using System.IO;
+using System.Windows.Forms;
 using CyraDex.DMT;
 using CyraDex.Lib;
 using Xunit;
@@ -8,6 +10,22 @@ namespace Tests.CyraDexDmt
 {
     public class DmtTests
     {
+        // xunit pod Mono spouští stínové kopie: GenDMT32.exe leží ve složce testu.
+        static DmtTests()
+        {
+            Environment.SetEnvironmentVariable("DMT_SHARED", AppDomain.CurrentDomain.BaseDirectory);
+        }
+
+        /// <summary>Spustí akci; okno chyby (MessageBox) zavře a vrátí, zda se objevilo.</summary>
+        private static bool Okno(Action akce)
+        {
+            bool bylo = false;
+            EventHandler zavri = (s, e) => { foreach (Form f in Application.OpenForms) { bylo = true; f.Close(); break; } };
+            Application.Idle += zavri;
+            try { akce(); } finally { Application.Idle -= zavri; }
+            return bylo;
+        }
+
         private static string Pbd(TempDir t)
         {
             string pbd = t.File("teren.pbd");
@@ -51,7 +69,7 @@ namespace Tests.CyraDexDmt
             using (var t = new TempDir())
             {
                 File.WriteAllText(t.File("GenNet1.dmi"), "");
-                Generace.GenerRun(Pbd(t));
+                Assert.False(Okno(() => Generace.GenerRun(Pbd(t))));
                 var M = new Model(t.File("teren"), LockMode._MBF_LOCK, What._DMTD_BO);
                 Assert.Equal(5, M.maxbo());
                 Assert.Equal(8, M.maxhr());
@@ -76,7 +94,7 @@ namespace Tests.CyraDexDmt
             using (var t = new TempDir())
             {
                 File.WriteAllText(t.File("GenNet1.dmi"), "");
-                Generace.GenerRun(Pbd(t));
+                Assert.False(Okno(() => Generace.GenerRun(Pbd(t))));
                 string m = t.File("teren");
                 foreach (string p in new[] { ".bpr", ".trj", ".hrn", ".rbo", ".prt", ".ggp" })
                     File.Delete(m + p);
