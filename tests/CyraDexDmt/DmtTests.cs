@@ -10,12 +10,6 @@ namespace Tests.CyraDexDmt
 {
     public class DmtTests
     {
-        // xunit pod Mono spouští stínové kopie: GenDMT32.exe leží ve složce testu.
-        static DmtTests()
-        {
-            Environment.SetEnvironmentVariable("DMT_SHARED", AppDomain.CurrentDomain.BaseDirectory);
-        }
-
         /// <summary>Spustí akci; okno chyby (MessageBox) zavře a vrátí, zda se objevilo.</summary>
         private static bool Okno(Action akce)
         {

@@ -25,8 +25,6 @@ namespace Tests.Morfometrie
                     radky.Add((radky.Count + 1) + " " + y + " " + x + " " + z(x, y).ToString(CultureInfo.InvariantCulture));
             File.WriteAllLines(pbd, radky);
             File.WriteAllText(t.File("GenNet1.dmi"), "");
-            // GenDMT32.exe je vedle testů (xunit kopíruje knihovny do stínové složky)
-            Environment.SetEnvironmentVariable("DMT_SHARED", AppDomain.CurrentDomain.BaseDirectory);
             Generace.GenerRun(pbd);
             return t.File("teren.bod");
         }

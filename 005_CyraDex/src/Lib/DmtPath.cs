@@ -25,7 +25,7 @@ namespace CyraDex.Lib
         /// </summary>
         public static string GetSharedDmtPath(string name = "")
         {
-            return Slozka("DMT_SHARED", Path.GetDirectoryName(typeof(DmtPath).Assembly.Location), name);
+            return Slozka("DMT_SHARED", AppDomain.CurrentDomain.BaseDirectory, name);
         }
 
         /// <summary>
@@ -33,7 +33,7 @@ namespace CyraDex.Lib
         /// </summary>
         public static string GetHelpDmtPath(string name = "")
         {
-            return Slozka("DMT_HELP", Path.Combine(Path.GetDirectoryName(typeof(DmtPath).Assembly.Location), "help"), name);
+            return Slozka("DMT_HELP", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "help"), name);
         }
 
         /// <summary>
