@@ -115,13 +115,13 @@ namespace Tests.WmsTree2
         }
 
         [Fact]
-        public void Nastaveni_cache_zip_a_stazeni_vsech_urovni()
+        public void Nastaveni_cache_a_zip()
         {
             using (var t = new TempDir())
             using (var srv = new CapServer())
             {
                 string ini = ClientIni(t, srv);
-                string dlazdice = t.File("WmsCache/Files/b/1/d.png"), zip = t.File("cache.zip");
+                string dlazdice = t.File("WmsCache/Files/b/d.png"), zip = t.File("cache.zip");
                 Directory.CreateDirectory(Path.GetDirectoryName(dlazdice));
                 File.WriteAllText(dlazdice, "png");
                 var fm = new FormWmsMain();
@@ -133,12 +133,12 @@ namespace Tests.WmsTree2
                     Okna.Zprava("smazat soubory cache", DialogResult.Yes),
                     Okna.Okno<FormSettings>(f => { if (File.Exists(dlazdice)) return false; Okna.Klik(f, "buttonPasteCache"); return true; }),
                     Okna.Soubor(zip),
-                    Okna.Okno<FormSettings>(f => { if (!File.Exists(dlazdice)) return false; Okna.Klik(f, "buttonDownloadAll"); return true; }),
-                    Okna.Zprava("všech úrovní", DialogResult.Yes));
+                    Okna.Okno<FormSettings>(f => { if (!File.Exists(dlazdice)) return false; Okna.Klik(f, "OkButton"); return true; }),
+                    Nactena(f => Okna.Klik(f, "OkButton")));
                 Application.Run(fm);
 
                 Assert.Equal(1, fm.Synchro);
-                Assert.Equal("yes", Cti(ini, "SRV\\b", "AllLevels"));
+                Assert.Equal("4", Cti(ini, "SRV\\b", "LevelsOfDetail"));
                 Assert.Equal("5000", Cti(ini, "Settings_WMTS", "CacheNumMax"));
                 Assert.Equal("yes", Cti(ini, "Synchro", "WmsDownLClose"));
                 Assert.Equal(new[] { "parcely", "budovy" }, Klice(ini, "SRV\\b\\LAYERS"));
