@@ -219,10 +219,11 @@ namespace WmsTree2
             if (MsgBox.Show(str1+"\n"+str2 +viewNum+".\n\n"+ str3 + "\n"+ str4, "", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
             {
                 Ini.WriteToIniBool(ini, "SRV\\" + pendSrv, "AllLevels", true);
-                // AllLevels is stored before the main form's OK handler runs. Only afterwards does
-                // this dialog write its level and cache values and close with OK.
-                this.form.OkButton_Click(this, new EventArgs());
+                // AllLevels is stored before the main form's OK handler runs. This dialog writes
+                // its level and cache values and closes with Yes: the main form then runs its OK
+                // (ending the application inside this modal dialog would leave Mono's loop running).
                 this.OkButton_Click(this, new EventArgs());
+                DialogResult = DialogResult.Yes;
             }
         }
         private void buttonStorno_Click_1(object sender, EventArgs e)

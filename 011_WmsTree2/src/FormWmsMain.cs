@@ -441,7 +441,7 @@ namespace WmsTree2
 
                 string activeServer = "";
                 Ini.ReadFromIni(clientFile, "Settings", "ActiveServer", ref activeServer);
-                if (string.Compare(activeServer, nazevSluzby) == 0) Ini.DeleteFromIni(clientFile, "ActiverServer", nazevSluzby);
+                if (string.Compare(activeServer, nazevSluzby) == 0) Ini.DeleteFromIni(clientFile, "Settings", "ActiveServer");
 
                 Ini.DeleteFromIni(clientFile, "SRVList", nazevSluzby);
 
@@ -1364,13 +1364,16 @@ namespace WmsTree2
             FormSettings fs = new FormSettings(this);
             // Ignore from the settings dialog unchecks drawing and runs OK. That clears
             // ActiveServer and exits.
-            if (DlgBox.ShowDialog(fs) == DialogResult.Ignore) //tady se testuje ukončení testu serveru
+            DialogResult vysledek = DlgBox.ShowDialog(fs);
+            if (vysledek == DialogResult.Ignore) //tady se testuje ukončení testu serveru
             {
                 DialogResult = DialogResult.Cancel;
                 kreslit.Checked = false;
                 OkButton_Click(this, new EventArgs());
 
             }
+            else if (vysledek == DialogResult.Yes) // stáhnout všechny úrovně
+                OkButton_Click(this, new EventArgs());
         }
 
         private void bottonStorno_Click(object sender, System.EventArgs e)

@@ -133,14 +133,15 @@ namespace Tests.WmsTree2
                     Okna.Zprava("smazat soubory cache", DialogResult.Yes),
                     Okna.Okno<FormSettings>(f => { if (File.Exists(dlazdice)) return false; Okna.Klik(f, "buttonPasteCache"); return true; }),
                     Okna.Soubor(zip),
-                    Okna.Okno<FormSettings>(f => { if (!File.Exists(dlazdice)) return false; Okna.Klik(f, "OkButton"); return true; }),
-                    Nactena(f => Okna.Klik(f, "OkButton")));
+                    Okna.Okno<FormSettings>(f => { if (!File.Exists(dlazdice)) return false; Okna.Klik(f, "buttonDownloadAll"); return true; }),
+                    Okna.Zprava("všech úrovní", DialogResult.Yes));
                 Application.Run(fm);
 
                 Assert.Equal(1, fm.Synchro);
                 Assert.Equal("4", Cti(ini, "SRV\\b", "LevelsOfDetail"));
                 Assert.Equal("5000", Cti(ini, "Settings_WMTS", "CacheNumMax"));
                 Assert.Equal("yes", Cti(ini, "Synchro", "WmsDownLClose"));
+                Assert.Equal("yes", Cti(ini, "SRV\\b", "AllLevels"));
                 Assert.Equal(new[] { "parcely", "budovy" }, Klice(ini, "SRV\\b\\LAYERS"));
             }
         }
