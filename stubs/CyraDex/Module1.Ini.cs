@@ -70,7 +70,7 @@ internal static unsafe partial class Module1
         string dir = Path.GetDirectoryName(Path.GetFullPath(soubor));
         if (!Directory.Exists(dir))
             Directory.CreateDirectory(dir);
-        File.WriteAllText(soubor, sb.ToString(), Encoding.Default);
+        File.WriteAllBytes(soubor, Encoding.Default.GetBytes(sb.ToString()));
     }
 
     private static Sekce NajdiSekci(List<Sekce> sekce, string jmeno)
