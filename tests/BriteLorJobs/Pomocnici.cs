@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -52,60 +50,6 @@ namespace Tests.BriteLorJobs
         {
             timer.Stop();
             timer.Dispose();
-        }
-    }
-
-    /// <summary>
-    /// Služba na 127.0.0.1 (HttpListener na volném portu): na každý dotaz odpoví funkcí Odpoved
-    /// (tělo odpovědi), zapamatuje si cestu a tělo dotazu.
-    /// </summary>
-    internal sealed class Server : IDisposable
-    {
-        public readonly string Url;
-        public readonly List<string> Cesty = new List<string>();
-        public readonly List<string> Tela = new List<string>();
-        private readonly HttpListener listener = new HttpListener();
-        private readonly Thread vlakno;
-
-        public Server(Func<HttpListenerRequest, byte[]> odpoved)
-        {
-            var tcp = new TcpListener(IPAddress.Loopback, 0);
-            tcp.Start();
-            int port = ((IPEndPoint)tcp.LocalEndpoint).Port;
-            tcp.Stop();
-            Url = "http://127.0.0.1:" + port + "/";
-            listener.Prefixes.Add(Url);
-            listener.Start();
-            vlakno = new Thread(() =>
-            {
-                while (listener.IsListening)
-                {
-                    try
-                    {
-                        HttpListenerContext c = listener.GetContext();
-                        lock (Cesty)
-                        {
-                            Cesty.Add(c.Request.Url.PathAndQuery);
-                            Tela.Add(new System.IO.StreamReader(c.Request.InputStream).ReadToEnd());
-                        }
-                        byte[] data = odpoved(c.Request);
-                        c.Response.ContentLength64 = data.Length;
-                        c.Response.OutputStream.Write(data, 0, data.Length);
-                        c.Response.Close();
-                    }
-                    catch (Exception)
-                    {
-                    }
-                }
-            }) { IsBackground = true };
-            vlakno.Start();
-        }
-
-        public void Dispose()
-        {
-            listener.Stop();
-            listener.Close();
-            vlakno.Join();
         }
     }
 }

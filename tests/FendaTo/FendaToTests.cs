@@ -2,9 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
-using System.Threading;
 using System.Windows.Forms;
 using FendaTo;
 using Xunit;
@@ -14,66 +12,53 @@ namespace Tests.FendaTo
     /// <summary>WFS na 127.0.0.1 za přihlášením Basic: body uvnitř bbox vrací jen ty, které do něj padnou.</summary>
     sealed class WfsServer : IDisposable
     {
-        readonly HttpListener listener = new HttpListener();
+        readonly Server server;
         public readonly string Url;
         public string GetFeature = "";
 
         public WfsServer()
         {
-            TcpListener t = new TcpListener(IPAddress.Loopback, 0);
-            t.Start();
-            int port = ((IPEndPoint)t.LocalEndpoint).Port;
-            t.Stop();
-            Url = "http://127.0.0.1:" + port + "/wfs";
-            listener.Prefixes.Add(Url + "/");
-            listener.Start();
-            new Thread(Obsluha) { IsBackground = true }.Start();
+            server = new Server(Obsluha);
+            Url = server.Url + "wfs";
         }
 
-        void Obsluha()
+        byte[] Obsluha(HttpListenerContext c)
         {
-            while (listener.IsListening)
+            string auth = c.Request.Headers["Authorization"];
+            string q = Uri.UnescapeDataString(c.Request.Url.Query);
+            string body;
+            if (auth != "Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes("uziv:tajne")))
             {
-                HttpListenerContext c;
-                try { c = listener.GetContext(); } catch { return; }
-                string auth = c.Request.Headers["Authorization"];
-                string q = Uri.UnescapeDataString(c.Request.Url.Query);
-                string body;
-                if (auth != "Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes("uziv:tajne")))
-                {
-                    c.Response.StatusCode = 401;
-                    c.Response.AddHeader("WWW-Authenticate", "Basic realm=\"wfs\"");
-                    body = "";
-                }
-                else if (q.Contains("request=GetCapabilities"))
-                    body = "<wfs:WFS_Capabilities xmlns:wfs='http://www.opengis.net/wfs/2.0' xmlns:ows='http://www.opengis.net/ows/1.1' version='2.0.0'>"
-                        + "<ows:ServiceIdentification><ows:ServiceTypeVersion>2.0.0</ows:ServiceTypeVersion></ows:ServiceIdentification><wfs:FeatureTypeList>"
-                        + "<wfs:FeatureType><wfs:Name>body</wfs:Name><wfs:Title>Body</wfs:Title></wfs:FeatureType>"
-                        + "<wfs:FeatureType><wfs:Name>parcely</wfs:Name><wfs:Title>Parcely</wfs:Title></wfs:FeatureType>"
-                        + "<wfs:FeatureType><wfs:Name>cesty</wfs:Name><wfs:Title>Cesty</wfs:Title></wfs:FeatureType>"
-                        + "</wfs:FeatureTypeList></wfs:WFS_Capabilities>";
-                else if (q.Contains("request=DescribeFeatureType"))
-                    body = "<xsd:schema xmlns:xsd='http://www.w3.org/2001/XMLSchema' xmlns:gml='http://www.opengis.net/gml/3.2'>"
-                        + string.Concat(new[] { "Point", "MultiSurface", "MultiCurve" }.Select(g =>
-                            "<xsd:complexType name='t'><xsd:sequence><xsd:element name='id' type='xsd:int'/><xsd:element name='geom' type='gml:" + g + "PropertyType'/></xsd:sequence></xsd:complexType>"))
-                        + "</xsd:schema>";
-                else
-                {
-                    GetFeature = q;
-                    double[] b = q.Split('&').First(p => p.StartsWith("bbox=")).Substring(5).Split(',').Select(double.Parse).ToArray();
-                    var uvnitr = new[] { new[] { -740000.0, -1045000 }, new[] { -742000.0, -1046000 }, new[] { -760000.0, -1060000 } }
-                        .Where(p => p[0] >= b[0] && p[1] >= b[1] && p[0] <= b[2] && p[1] <= b[3]).ToArray();
-                    body = "<wfs:FeatureCollection xmlns:wfs='http://www.opengis.net/wfs/2.0' xmlns:gml='http://www.opengis.net/gml/3.2' numberReturned='" + uvnitr.Length + "'>"
-                        + string.Concat(uvnitr.Select(p => "<wfs:member><gml:Point><gml:pos>" + p[0] + " " + p[1] + "</gml:pos></gml:Point></wfs:member>"))
-                        + "</wfs:FeatureCollection>";
-                }
-                byte[] data = Encoding.UTF8.GetBytes(body);
-                c.Response.OutputStream.Write(data, 0, data.Length);
-                c.Response.Close();
+                c.Response.StatusCode = 401;
+                c.Response.AddHeader("WWW-Authenticate", "Basic realm=\"wfs\"");
+                body = "";
             }
+            else if (q.Contains("request=GetCapabilities"))
+                body = "<wfs:WFS_Capabilities xmlns:wfs='http://www.opengis.net/wfs/2.0' xmlns:ows='http://www.opengis.net/ows/1.1' version='2.0.0'>"
+                    + "<ows:ServiceIdentification><ows:ServiceTypeVersion>2.0.0</ows:ServiceTypeVersion></ows:ServiceIdentification><wfs:FeatureTypeList>"
+                    + "<wfs:FeatureType><wfs:Name>body</wfs:Name><wfs:Title>Body</wfs:Title></wfs:FeatureType>"
+                    + "<wfs:FeatureType><wfs:Name>parcely</wfs:Name><wfs:Title>Parcely</wfs:Title></wfs:FeatureType>"
+                    + "<wfs:FeatureType><wfs:Name>cesty</wfs:Name><wfs:Title>Cesty</wfs:Title></wfs:FeatureType>"
+                    + "</wfs:FeatureTypeList></wfs:WFS_Capabilities>";
+            else if (q.Contains("request=DescribeFeatureType"))
+                body = "<xsd:schema xmlns:xsd='http://www.w3.org/2001/XMLSchema' xmlns:gml='http://www.opengis.net/gml/3.2'>"
+                    + string.Concat(new[] { "Point", "MultiSurface", "MultiCurve" }.Select(g =>
+                        "<xsd:complexType name='t'><xsd:sequence><xsd:element name='id' type='xsd:int'/><xsd:element name='geom' type='gml:" + g + "PropertyType'/></xsd:sequence></xsd:complexType>"))
+                    + "</xsd:schema>";
+            else
+            {
+                GetFeature = q;
+                double[] b = q.Split('&').First(p => p.StartsWith("bbox=")).Substring(5).Split(',').Select(double.Parse).ToArray();
+                var uvnitr = new[] { new[] { -740000.0, -1045000 }, new[] { -742000.0, -1046000 }, new[] { -760000.0, -1060000 } }
+                    .Where(p => p[0] >= b[0] && p[1] >= b[1] && p[0] <= b[2] && p[1] <= b[3]).ToArray();
+                body = "<wfs:FeatureCollection xmlns:wfs='http://www.opengis.net/wfs/2.0' xmlns:gml='http://www.opengis.net/gml/3.2' numberReturned='" + uvnitr.Length + "'>"
+                    + string.Concat(uvnitr.Select(p => "<wfs:member><gml:Point><gml:pos>" + p[0] + " " + p[1] + "</gml:pos></gml:Point></wfs:member>"))
+                    + "</wfs:FeatureCollection>";
+            }
+            return Encoding.UTF8.GetBytes(body);
         }
 
-        public void Dispose() { listener.Close(); }
+        public void Dispose() { server.Dispose(); }
     }
 
     public class FendaToTests

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
 using System.Threading;
@@ -36,36 +34,23 @@ namespace Tests.WmsTree2
 <TileMatrixSet><ows:Identifier>wgs</ows:Identifier></TileMatrixSet>
 </Contents></Capabilities>";
 
-        readonly HttpListener listener = new HttpListener();
+        readonly Server server;
         public readonly string Url;
         public readonly ConcurrentQueue<string> Dotazy = new ConcurrentQueue<string>();
 
         public CapServer()
         {
-            var tcp = new TcpListener(IPAddress.Loopback, 0);
-            tcp.Start();
-            int port = ((IPEndPoint)tcp.LocalEndpoint).Port;
-            tcp.Stop();
-            Url = "http://127.0.0.1:" + port + "/";
-            listener.Prefixes.Add(Url);
-            listener.Start();
-            new Thread(() =>
+            server = new Server(c =>
             {
-                while (listener.IsListening)
-                {
-                    HttpListenerContext c;
-                    try { c = listener.GetContext(); } catch { return; }
-                    string q = c.Request.Url.PathAndQuery;
-                    Dotazy.Enqueue(q + " " + c.Request.Headers["Authorization"]);
-                    byte[] b = Encoding.UTF8.GetBytes(q.Contains("SERVICE=WMTS") ? Wmts : Wms);
-                    c.Response.ContentType = "text/xml";
-                    c.Response.OutputStream.Write(b, 0, b.Length);
-                    c.Response.Close();
-                }
-            }) { IsBackground = true }.Start();
+                string q = c.Request.Url.PathAndQuery;
+                Dotazy.Enqueue(q + " " + c.Request.Headers["Authorization"]);
+                c.Response.ContentType = "text/xml";
+                return Encoding.UTF8.GetBytes(q.Contains("SERVICE=WMTS") ? Wmts : Wms);
+            });
+            Url = server.Url;
         }
 
-        public void Dispose() { listener.Close(); }
+        public void Dispose() { server.Dispose(); }
     }
 
     /// <summary>Scénář pro okna: kroky běží po řadě v časovači vlákna oken, i v modálních smyčkách.</summary>
