@@ -8,20 +8,12 @@ using CyraDex.Lib;
 using TreeViewNaseSpace;
 using WmsTree2;
 using Xunit;
+using static Tests.WmsTree2.Okna;
 
 namespace Tests.WmsTree2
 {
     public class FormDialogyTest
     {
-        static string Cti(string ini, string sekce, string klic) => Ini.ReadFromIni(ini, sekce, klic, "", false);
-
-        static string[] Klice(string ini, string sekce)
-        {
-            var k = new System.Collections.Generic.List<string>();
-            Ini.ReadSectFromIni(ini, sekce, k);
-            return k.ToArray();
-        }
-
         static string ClientIni(TempDir t, CapServer srv, string dalsi = "")
         {
             string ini = t.File("client.ini");

@@ -7,20 +7,12 @@ using CyraDex.Lib;
 using TreeViewNaseSpace;
 using WmsTree2;
 using Xunit;
+using static Tests.WmsTree2.Okna;
 
 namespace Tests.WmsTree2
 {
     public class FormWmsMainTest
     {
-        static string Cti(string ini, string sekce, string klic) => Ini.ReadFromIni(ini, sekce, klic, "", false);
-
-        static string[] Klice(string ini, string sekce)
-        {
-            var k = new System.Collections.Generic.List<string>();
-            Ini.ReadSectFromIni(ini, sekce, k);
-            return k.ToArray();
-        }
-
         /// <summary>client.ini se dvěma službami serveru; host už běží (KresCOM) a předvolby jsou načtené.</summary>
         static string ClientIni(TempDir t, CapServer srv, string posledni, string dalsi = "")
         {

@@ -56,6 +56,15 @@ namespace Tests.WmsTree2
     /// <summary>Scénář pro okna: kroky běží po řadě v časovači vlákna oken, i v modálních smyčkách.</summary>
     public static class Okna
     {
+        public static string Cti(string ini, string sekce, string klic) => global::CyraDex.Lib.Ini.ReadFromIni(ini, sekce, klic, "", false);
+
+        public static string[] Klice(string ini, string sekce)
+        {
+            var k = new List<string>();
+            global::CyraDex.Lib.Ini.ReadSectFromIni(ini, sekce, k);
+            return k.ToArray();
+        }
+
         /// <summary>Krok dostane nejnovější viditelné okno; vrátí true, když je hotov.</summary>
         public static void Scenar(params Func<Form, bool>[] kroky)
         {
