@@ -53,7 +53,7 @@ namespace Tests.CyraDexDmt
                 Model.ToXyz(m);
                 Assert.Equal(new[] { "100.500 200.250 7.000", "101.000 201.000 .500" }, File.ReadAllLines(m + ".xyz"));
                 Model.BodToPbd(m + ".bod", t.File("b.pbd"));
-                Assert.Equal(new[] { "4 200.250 100.500 7.000", "7 201.000 101.000 0.500" }, File.ReadAllLines(t.File("b.pbd")));
+                Assert.Equal(File.ReadAllLines(m + ".pbd"), File.ReadAllLines(t.File("b.pbd")));
             }
         }
 

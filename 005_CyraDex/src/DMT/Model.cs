@@ -324,9 +324,8 @@ namespace CyraDex.DMT {
                     i++;
                     var Z = mb.mbread(i);
                     i++;
-                    // The index has already advanced past Z here, so the first line is numbered 4,
-                    // then 7, and so on, not 1, 2, 3.
-                    sw.WriteLine(i.ToString() + " " + ((double)Y).ToString("0.000")
+                    // The index has already advanced past Z here: the point number is (i - 1) / 3.
+                    sw.WriteLine(((i - 1) / 3).ToString() + " " + ((double)Y).ToString("0.000")
                         + " " + ((double)X).ToString("0.000") + " " + ((double)Z).ToString("0.000"));
                 } while (i < max);
             }
