@@ -42,7 +42,8 @@ namespace BriteLor
                 return "null";
 
             if (value is string)
-                return string.Format(propertyName == "response" ? "{0}" : "\"{0}\"", value);
+                // response je JSON odpovědi serveru (po chybě prázdný: "")
+                return propertyName == "response" && (string)value != "" ? (string)value : "\"" + Geminiclient.JsonText((string)value) + "\"";
 
             if (value is List<string>)
             {

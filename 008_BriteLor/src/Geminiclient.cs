@@ -95,7 +95,7 @@ namespace BriteLor
         /// <summary>
         /// Text do řetězce JSON: uvozovky, zpětná lomítka a řídicí znaky (konce řádků) jako escape.
         /// </summary>
-        private static string JsonText(string s)
+        internal static string JsonText(string s)
         {
             StringBuilder sb = new StringBuilder();
             foreach (char c in s)

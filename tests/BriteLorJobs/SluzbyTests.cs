@@ -98,8 +98,11 @@ namespace Tests.BriteLorJobs
                 Assert.Contains("Jak \"rovina\"?\nDruhý řádek", text);
 
                 string zaznam = Path.Combine(NaDisk.GetPath(), "1.txt");
-                Dialogy.Cekej(() => File.Exists(zaznam) && new FileInfo(zaznam).Length > 0, 5000);
-                Assert.Contains("Rovina", File.ReadAllText(zaznam));
+                Dialogy.Cekej(() => File.Exists(zaznam) && new FileInfo(zaznam).Length > 0);
+                // záznam NaDisk je JSON i s uvozovkami, koncem řádku a zpětným lomítkem
+                var z = (Dictionary<string, object>)((object[])new JavaScriptSerializer().DeserializeObject(File.ReadAllText(zaznam)))[0];
+                Assert.Equal("Jak \"rovina\"?\nDruhý řádek", z["question"]);
+                Assert.Equal("§Rovina \"A\"§", ((Dictionary<string, object>)z["response"])["text"]);
             }
         }
 
