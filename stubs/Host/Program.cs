@@ -60,9 +60,18 @@ static unsafe partial class Program
             case "fga": M.fga(C(p[0]), C(p[1]), C(p[2])); break;             // <vstup> <výstup> <Nx>
             case "fgb": M.fgb(C(p[0]), C(p[1]), C(p[2])); break;             // <vstup> <výstup> <gdal bin>
             // 002: čtečky SQL Serveru
-            case "DbReaderNet": // <connection string> <tabulka>
-                r = new part::DbReaderNet(p[0]).GetTableRowCount(p[1]);
+            case "DbReaderNet": // <connection string> <tabulka> [SELECT]
+            {
+                var db = new part::DbReaderNet(p[0]);
+                r = db.GetTableRowCount(p[1]);
+                if (p.Length > 2)
+                {
+                    var radky = new System.Collections.Generic.List<string>();
+                    int nCol = 0;
+                    if (db.GetDataNet(p[2], radky, ref nCol) == 0) Console.WriteLine(string.Join("\n", radky));
+                }
                 break;
+            }
             case "ManSqlDataReader": // <server> <soubor.mdf> <SELECT> <počet sloupců>
             {
                 part::Module1.uSqlServer = C(p[0]);
