@@ -90,6 +90,7 @@ namespace WmsTree2
                     // Surrounding spaces are clipped from name and address by TxtClipSpaces before
                     // storing. pozice is passed on, -1 for a new service.
                     form.AddWms(new Sluzba(Tool.TxtClipSpaces(newName.Text), Tool.TxtClipSpaces(newURL.Text), radioWMTS.Checked, login, password), pozice);
+                    DialogResult = DialogResult.OK;
                     this.Close();
                 }
                 else

@@ -120,7 +120,7 @@ namespace WmsTree2
                 // The file list is gathered before Pender.Exec runs. Only files are deleted, so
                 // the folder tree stays in place.
                 string s = DmtPath.GetLocalDmtPath(@"WmsCache\Files\");
-                string[] aFiles = Directory.GetFiles(s, "*", SearchOption.AllDirectories);
+                string[] aFiles = Directory.Exists(s) ? Directory.GetFiles(s, "*", SearchOption.AllDirectories) : new string[] { };
                 Pender.Exec(() => {
                     foreach (string item in aFiles)
                     {

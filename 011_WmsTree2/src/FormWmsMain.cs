@@ -151,9 +151,8 @@ namespace WmsTree2
             try
             {
                 resources = new System.Resources.ResourceManager(this.GetType()); //jeden z několika resources managerů
-                // The form stays disabled until Form1_Shown, so no control reacts while the
-                // constructor is still filling the combos and selecting.
-                this.Enabled = false;//newer too early
+                // The form is not disabled until Form1_Shown: under Mono a form shown disabled
+                // ignores the mouse even after Enabled = true. Nothing can click it before it is shown.
 
                 //read from file and set the visuals
                 InitializeComponent();
@@ -829,7 +828,7 @@ namespace WmsTree2
             root.Nodes.Add(newRoot);
 
             //add elements to nested submenu
-            foreach (var e in layer.Layer1)
+            foreach (var e in layer.Layer1 ?? new Layer[0])  // vrstva bez jména i podvrstev zůstane prázdnou složkou
             {
                 AddNodesWms(e, newRoot);
             }
@@ -1076,7 +1075,7 @@ namespace WmsTree2
 
                         if (!adjustSuccess)
                         {
-                            foreach (Layer nd in capabilities.Capability.Layer.Layer1)
+                            foreach (Layer nd in capabilities.Capability.Layer.Layer1 ?? new Layer[0])
                             {
                                 adjustSuccess = ReadBoundingBox(ref MinX, ref MinY, ref MaxY, ref MaxX, nd.BoundingBox);
                                 if (adjustSuccess)
@@ -1338,9 +1337,9 @@ namespace WmsTree2
         private void ZadatClick(object sender, System.EventArgs e)
         {
             FormNovaSluzba fs = new FormNovaSluzba(this);
-            DlgBox.ShowDialog(fs);
-
-            UpdateServerList(0);
+            // po Storno zůstane vybraná služba
+            if (DlgBox.ShowDialog(fs) == DialogResult.OK)
+                UpdateServerList(0);
         }
 
         private void Form1_FormClosing(object sender, FormClosingEventArgs e)

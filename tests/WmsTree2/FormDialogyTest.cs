@@ -112,7 +112,7 @@ namespace Tests.WmsTree2
             using (var t = new TempDir())
             using (var srv = new CapServer())
             {
-                string ini = ClientIni(t, srv);
+                string ini = ClientIni(t, srv, "[SRV\\b\\TREEVIEW]\r\n0.=10\r\n0.0.=10\r\n0.0.0.=17\r\n0.0.1.=18\r\n");
                 string dlazdice = t.File("WmsCache/Files/b/d.png"), zip = t.File("cache.zip");
                 Directory.CreateDirectory(Path.GetDirectoryName(dlazdice));
                 File.WriteAllText(dlazdice, "png");
@@ -134,7 +134,7 @@ namespace Tests.WmsTree2
                 Assert.Equal("5000", Cti(ini, "Settings_WMTS", "CacheNumMax"));
                 Assert.Equal("yes", Cti(ini, "Synchro", "WmsDownLClose"));
                 Assert.Equal("yes", Cti(ini, "SRV\\b", "AllLevels"));
-                Assert.Equal(new[] { "parcely", "budovy" }, Klice(ini, "SRV\\b\\LAYERS"));
+                Assert.Equal(new[] { "budovy" }, Klice(ini, "SRV\\b\\LAYERS"));   // stav stromu z TREEVIEW
             }
         }
 
@@ -148,6 +148,8 @@ namespace Tests.WmsTree2
                 var fm = new FormWmsMain();
                 Okna.Scenar(
                     Nactena(f => Okna.Klik(f, "settings")),
+                    Okna.Okno<FormSettings>(f => { Okna.Klik(f, "buttonDeleteCache"); return true; }),  // cache ještě není
+                    Okna.Zprava("smazat soubory cache", DialogResult.Yes),
                     Okna.Okno<FormSettings>(f => { Okna.Klik(f, "buttonDeleteIni"); return true; }),
                     Okna.Zprava("client.ini", DialogResult.Yes));
                 Application.Run(fm);

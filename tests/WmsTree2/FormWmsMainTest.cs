@@ -102,10 +102,12 @@ namespace Tests.WmsTree2
             using (var t = new TempDir())
             using (var srv = new CapServer())
             {
-                string ini = ClientIni(t, srv, "wms");
+                string ini = ClientIni(t, srv, "wmts");
                 var fm = new FormWmsMain();
                 Okna.Scenar(
                     Okna.Okno<FormWmsMain>(f => { if (!Nacteno(f)) return false; Okna.Klik(f, "zadatButton"); return true; }),
+                    Okna.Okno<FormNovaSluzba>(f => { Okna.Klik(f, "buttonStorno"); return true; }),
+                    Okna.Okno<FormWmsMain>(f => { if (!Nacteno(f, "wmts")) return false; Okna.Klik(f, "zadatButton"); return true; }),  // Storno výběr nemění
                     Okna.Okno<FormNovaSluzba>(f =>
                     {
                         Okna.Pole<TextBox>(f, "newName").Text = " nová ";

@@ -21,6 +21,7 @@ namespace Tests.WmsTree2
 <MaxScaleDenominator>500000</MaxScaleDenominator>
 <Layer><Name>parcely</Name><Title>Parcely</Title><MinScaleDenominator>1000</MinScaleDenominator></Layer>
 <Layer><Name>budovy</Name><Title>Budovy</Title></Layer>
+<Layer><Title>Prázdná</Title></Layer>
 </Layer></Capability></WMS_Capabilities>";
 
         public const string Wmts = @"<?xml version=""1.0"" encoding=""UTF-8""?>
@@ -137,6 +138,10 @@ namespace Tests.WmsTree2
         public static void Klik(Form f, string tlacitko)
         {
             Button b = Pole<Button>(f, tlacitko);
+            // myš uživatele dojde jen do okna, které má zapnuté i okenní systém Mono
+            Type hwnd = typeof(Control).Assembly.GetType("System.Windows.Forms.Hwnd");
+            object h = hwnd.GetMethod("ObjectFromHandle", BindingFlags.Static | BindingFlags.Public).Invoke(null, new object[] { b.Handle });
+            if (!(bool)hwnd.GetProperty("Enabled").GetValue(h)) throw new InvalidOperationException(tlacitko + " nebere myš");
             f.BeginInvoke((Action)(() => b.PerformClick()));
         }
 
