@@ -3,7 +3,11 @@
 extern alias l2;
 extern alias part;
 using System;
+using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
+using System.Linq;
+using BriteLor;
 using System.Runtime.InteropServices;
 using M = l2::Module1;
 
@@ -102,6 +106,75 @@ static unsafe partial class Program
                             Console.Write(new string(buf) + (i + 1 < int.Parse(p[2]) ? "\t" : "\n"));
                         }
                     rd.Close();
+                }
+                break;
+            }
+            // 008 BriteLor: objekty, které hostitel držel (Module1.Nativni.cs fgm…fgz), a LandXML přes ITelletiaLandXML
+            case "SQLiteConnecter": // <db.sqlite> <nová kn_def> <filtr kn_def> <nová kn_p> <filtr kn_p> [tabulka.csv ...]
+            {
+                var db = new SQLiteConnecter(p[0]);
+                bool ok = true;
+                foreach (string csv in p.Skip(5))
+                {
+                    // tabulka = jméno souboru; první řádek jsou sloupce, oddělovač ;
+                    string[] radky = File.ReadAllLines(csv);
+                    string tab = Path.GetFileNameWithoutExtension(csv);
+                    db.TryDeleteTable(tab);
+                    ok &= db.CreateTable(tab, radky[0].Split(';').ToList());
+                    db.StartTransaction();
+                    foreach (string radek in radky.Skip(1))
+                        ok &= db.InsertIntoTableWithoutCommit(tab, radky[0].Split(';').ToList(), radek.Split(';').ToList());
+                    db.EndTransaction();
+                }
+                db.TryDeleteTable(p[1]);
+                List<string> def = db.GetTables(p[2]);
+                ok = ok && db.CreateNewTableWithSchema(p[1], def[0]) && db.Parcely_kn_def_Join_Tables(def, p[1]);
+                db.TryDeleteTable(p[3]);
+                List<string> par = db.GetTables(p[4]);
+                ok = ok && db.CreateNewTableWithSchema(p[3], par[0]) && db.Parcely_kn_p_Join_Tables(par, p[3], p[1]);
+                r = ok + " (" + string.Join(", ", db.GetTables(null)) + ")";
+                break;
+            }
+            case "XlsWriterNet": // <xlsx> <list> [řádek sloupec hodnota ...]
+            {
+                var w = new XlsWriterNet(p[0], p[1]);
+                for (int i = 2; i + 2 < p.Length; i += 3)
+                    w.Write(int.Parse(p[i]), int.Parse(p[i + 1]), double.TryParse(p[i + 2], NumberStyles.Float, CultureInfo.InvariantCulture, out double d) ? (object)d : p[i + 2]);
+                w.Close();
+                break;
+            }
+            case "FormLogger": // <titulek> <max> [řádek ...]: okno zůstane, dokud ho uživatel nezavře
+            {
+                var f = new FormLogger();
+                f.Show();
+                f.SetTitle(p[0]);
+                f.SetMaxProgress(int.Parse(p[1]));
+                for (int i = 2; i < p.Length; i++)
+                {
+                    f.Log(p[i]);
+                    f.SetProgress(i - 1);
+                }
+                System.Windows.Forms.Application.Run(f);
+                break;
+            }
+            case "Geminiclient": // <typ dotazu> <položka [Context]> <titulek okna> [značka]: adresa a klíč z aiSettings.ini
+            {
+                var g = new Geminiclient(p[0]);
+                g.SetContext(g.LoadContextFromIni(p[1]));
+                g.SetSplitMark2Context(p.Length > 3 ? p[3] : "");
+                r = g.GetResponse(g.GetQueryFromGui(p[2]));
+                // dotaz s odpovědí zapíše NaDisk do DMRCuzk/RestAPIData/<N>.txt lokální složky
+                g.SendData();
+                break;
+            }
+            case "AtlasLandXML": // <soubor.xml> <povrch> <výstup bez přípony> [operace 1|2|3 ...]
+            {
+                ITelletiaLandXML x = new AtlasLandXML(p[0]);
+                r = x.IsOpen();
+                if ((bool)r)
+                {
+                    Console.WriteLine(string.Join("\n", x.GetSurfacesNames()));
+                    r = x.WriteSurface(p[1], p[2], p.Skip(3).Select(int.Parse).ToList());
                 }
                 break;
             }
