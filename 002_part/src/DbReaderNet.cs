@@ -75,7 +75,7 @@ class DbReaderNet : IDisposable
         }
         finally
         {
-            connection.Close();
+            if (connection != null) connection.Close();
         }
         return count;
     }

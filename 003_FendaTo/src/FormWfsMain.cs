@@ -55,6 +55,8 @@ namespace FendaTo
             if (i < 0 || prednastavene == null)
                 return;
             DataRow row = prednastavene.Rows[i];
+            listTypy.Items.Clear();
+            wfsClient = null;
             textUrl.Text = row[Columns.url].ToString();
             textLogin.Text = row[Columns.login].ToString();
             textHeslo.Text = row[Columns.password].ToString();

@@ -123,14 +123,14 @@ namespace FendaTo
                     {
                         if (line.IndexOf("-0,-0") == -1)
                         {
-                            // Swaps the two coordinate pairs to handle the other axis order. For
-                            // example, "a,b,c,d" becomes "c,d,a,b".
+                            // Swaps the axes of each corner to handle the other axis order. For
+                            // example, "a,b,c,d" becomes "b,a,d,c".
                             if (revertBboxPoints)
                             {
                                 // A line with fewer than four parts throws here and is skipped by
                                 // the catch.
                                 string[] strings = line.Split(',');
-                                string bboxres = strings[2] + "," + strings[3] + "," + strings[0] + "," + strings[1];
+                                string bboxres = strings[1] + "," + strings[0] + "," + strings[3] + "," + strings[2];
                                 bbox = bboxres;
                             }
                             else
@@ -206,8 +206,8 @@ namespace FendaTo
 
             xsdNamespace = xmlDoc.Root.GetNamespaceOfPrefix("xsd");
             int i = 0;
-            // Types are assigned to capability rows by position. This assumes that each geometry
-            // element appears in the same order as the feature types.
+            // Types are assigned to capability rows by position: one complex type per feature
+            // type, in the same order as the feature types.
             foreach (XElement comlextypes in xmlDoc.Descendants(xsdNamespace + "complexType"))
             {
                 foreach (XElement element in comlextypes.Descendants(xsdNamespace + "element"))
@@ -222,11 +222,10 @@ namespace FendaTo
                         
                         if (elementTypeValue.IndexOf("gml") != -1)
                         {
-                            // An unmapped gml type throws KeyNotFoundException before i advances,
-                            // so that element takes no row. Extra elements beyond the row count
-                            // also throw and are ignored.
+                            // An unmapped gml type throws KeyNotFoundException and leaves the cell
+                            // empty. Extra complex types beyond the row count also throw and are
+                            // ignored.
                             capabilities.Rows[i]["Type"] = gmltype2norm[elementTypeValue];
-                            i++;
                         }
                     }
                     catch (Exception)
@@ -234,6 +233,7 @@ namespace FendaTo
                         
                     }
                 }
+                i++;
             }
             return this.capabilities;
         }

@@ -138,9 +138,9 @@ namespace Morfometrie
                             {
                                 bg.ReportProgress(ee.percentage, ee.actionName);
                             };
-                            // A null separator splits on any whitespace, and RemoveEmptyEntries
-                            // drops the leading space that every " key=value" pair starts with.
-                            string[] retParam = this.retString.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+                            // Splits only at the space that starts a " key=value" pair, so a path with
+                            // a space stays whole; the empty first part has no '=' and Run skips it.
+                            string[] retParam = System.Text.RegularExpressions.Regex.Split(this.retString, @" (?=\w+=)");
                             Program.Run(retParam);
                         }
                         catch (Exception ex)

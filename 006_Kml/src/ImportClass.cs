@@ -96,9 +96,8 @@ namespace Kml
                 List<double> gxList = new List<double>();
                 List<double> gyList = new List<double>();
 
-                // Coordinate tuples are split on single spaces only; tuples separated by newlines
-                // or tabs would merge into one token.
-                var lines = node.InnerText.Split(' '); 
+                // Coordinate tuples are split on any whitespace (spaces, newlines, tabs).
+                var lines = node.InnerText.Split(); 
                 foreach (var line in lines)
                 {
                     var pts = line.Split(','); 

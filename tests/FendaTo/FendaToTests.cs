@@ -15,6 +15,8 @@ namespace Tests.FendaTo
         readonly Server server;
         public readonly string Url;
         public string GetFeature = "";
+        public string[] Geometrie = { "Point", "MultiSurface", "MultiCurve" };
+        public bool OdmitniPrvni;
 
         public WfsServer()
         {
@@ -42,12 +44,13 @@ namespace Tests.FendaTo
                     + "</wfs:FeatureTypeList></wfs:WFS_Capabilities>";
             else if (q.Contains("request=DescribeFeatureType"))
                 body = "<xsd:schema xmlns:xsd='http://www.w3.org/2001/XMLSchema' xmlns:gml='http://www.opengis.net/gml/3.2'>"
-                    + string.Concat(new[] { "Point", "MultiSurface", "MultiCurve" }.Select(g =>
+                    + string.Concat(Geometrie.Select(g =>
                         "<xsd:complexType name='t'><xsd:sequence><xsd:element name='id' type='xsd:int'/><xsd:element name='geom' type='gml:" + g + "PropertyType'/></xsd:sequence></xsd:complexType>"))
                     + "</xsd:schema>";
             else
             {
                 GetFeature = q;
+                if (OdmitniPrvni) { OdmitniPrvni = false; c.Response.StatusCode = 400; return new byte[0]; }
                 double[] b = q.Split('&').First(p => p.StartsWith("bbox=")).Substring(5).Split(',').Select(double.Parse).ToArray();
                 var uvnitr = new[] { new[] { -740000.0, -1045000 }, new[] { -742000.0, -1046000 }, new[] { -760000.0, -1060000 } }
                     .Where(p => p[0] >= b[0] && p[1] >= b[1] && p[0] <= b[2] && p[1] <= b[3]).ToArray();
@@ -107,6 +110,10 @@ namespace Tests.FendaTo
                     Prvek<TextBox>(f, "textUrl").Text = "http://127.0.0.1:1/wfs";
                     Prvek<Button>(f, "buttonUlozit").PerformClick();
                     Assert.Equal(new[] { "Testovací;" + srv.Url + ";uziv;tajne", "Druhá;http://127.0.0.1:1/wfs;uziv;tajne" }, File.ReadAllLines(dir.File("wfs_prednastavene.csv")));
+
+                    // Jiná služba v seznamu zahodí klienta i typy předchozí.
+                    combo.SelectedIndex = 1;
+                    Assert.Empty(list.Items);
                 }
                 finally
                 {
@@ -116,6 +123,34 @@ namespace Tests.FendaTo
 
                 File.AppendAllText(dir.File("wfs_prednastavene.csv"), "Neúplná;http://127.0.0.1:1/wfs\n");
                 Assert.Null(Prednastavene.Read());
+            }
+        }
+
+        static WfsClient Klient(WfsServer srv)
+        {
+            var klient = new WfsClient(srv.Url);
+            klient.SetLoginPassword("uziv", "tajne");
+            return klient;
+        }
+
+        [Fact]
+        public void NeznamyTypGeometrieNechaPrazdnouBunkuSvehoRadku()
+        {
+            using (var srv = new WfsServer { Geometrie = new[] { "Point", "Surface", "MultiCurve" } })
+                Assert.Equal(new[] { "Bod", "", "Linie" }, Klient(srv).GetCapabilitiesWithFeatureType().Rows.Cast<System.Data.DataRow>().Select(r => r["Type"].ToString()));
+        }
+
+        [Fact]
+        public void OdmitnutyBboxZkusiZnovuSProhozenymiOsamiRohu()
+        {
+            using (var dir = new TempDir())
+            using (var srv = new WfsServer { OdmitniPrvni = true })
+            {
+                Directory.CreateDirectory(dir.File("WfsFiles"));
+                File.WriteAllText(dir.File("WfsFiles/bbox.txt"), "-1050000,-745000,-1040000,-735000\n");
+                var klient = Klient(srv);
+                Assert.Equal("2", klient.GetFeatureNumber(klient.GetFeatures("body")));
+                Assert.EndsWith("&bbox=-745000,-1050000,-735000,-1040000", srv.GetFeature);
             }
         }
     }

@@ -36,6 +36,8 @@ namespace Tests.Kml
             743644.84, 742151.21, 1043823.18, 1042818.88)]
         [InlineData("<LineString><coordinates>16.6,49.19 16.62,49.2</coordinates></LineString>",
             598802.46, 597233.83, 1161255.23, 1160306.27)]
+        [InlineData("<LineString><coordinates>\n\t16.6,49.19\n\t16.62,49.2\n</coordinates></LineString>",
+            598802.46, 597233.83, 1161255.23, 1160306.27)]
         public void KmzDaObdelnikVSJtsk(string placemark, double ymax, double ymin, double xmax, double xmin)
         {
             using (var dir = new TempDir())

@@ -110,6 +110,31 @@ namespace Tests.Morfometrie
         }
 
         [Fact]
+        public void DialogPredaCestuSMezerouCelou()
+        {
+            using (var t = new TempDir())
+            {
+                string model = Model(t, (x, y) => 0.1 * y), grid = t.File("moje modely/g.asc");
+                Directory.CreateDirectory(t.File("moje modely"));
+                System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+                var form = new global::Morfometrie.Form1();
+                ((global::BriteLor.FileIn)form.Controls.Find("inModel", true)[0]).ComText(model);
+                ((global::BriteLor.FileIn)form.Controls.Find("outGrid", true)[0]).ComText(grid);
+                // hlášení Hotovo (nebo chybu) zavře časovač; dialog se po výpočtu zavře sám
+                var casovac = new Timer { Interval = 200 };
+                casovac.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != form).ToList()) f.Close(); };
+                casovac.Start();
+                form.Show();
+                ((Button)form.Controls.Find("okBotton", true)[0]).PerformClick();
+                for (int i = 0; i < 1500 && !form.IsDisposed; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(20); }
+                casovac.Stop();
+                // Form1 nechá ve statické události handler dokončeného workeru: další výpočty testů by na něm spadly.
+                typeof(EventsClass).GetField("ProgressChanged", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+                Assert.True(File.Exists(grid));
+            }
+        }
+
+        [Fact]
         public void SloupceBpejPresOdbcOvladacDbase()
         {
             using (var t = new TempDir())

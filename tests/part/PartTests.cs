@@ -43,6 +43,14 @@ namespace Tests.part
         }
 
         [Fact]
+        public void DbReaderNet_GetTableRowCount_chybny_connection_string_vrati_minus1()
+        {
+            int res = 0;
+            Assert.Equal(1, Odpovez(DialogResult.OK, () => res = new part::DbReaderNet("Server;;=x").GetTableRowCount("geobaze")));
+            Assert.Equal(-1, res);
+        }
+
+        [Fact]
         public void SqlReaderManaged_Open_nedostupny_server_vrati_false_a_Ne_vypne_hlaseni()
         {
             var rd = new part::SqlReaderManaged();
