@@ -390,6 +390,8 @@ namespace BriteLor
 			Name = "FormDownsampleBase";
 			Text = "Převzorkování mračna";
 			HelpButtonClicked += new CancelEventHandler(FormDownsampleBase_HelpButtonClicked);
+			KeyPreview = true;
+			KeyDown += (s, k) => { if (k.KeyCode == Keys.F1) FormDownsampleBase_HelpButtonClicked(s, null); };
 			ResumeLayout(false);
 			PerformLayout();
 

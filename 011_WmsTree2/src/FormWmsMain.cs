@@ -450,11 +450,11 @@ namespace WmsTree2
                 Ini.ReadSectFromIni(clientFile, "", sluzby);
                 string adresarSluzby = "SRV\\" + nazevSluzby;
 
-                // Every section whose name contains "SRV\" plus the service name is removed,
-                // including its TREEVIEW, LAYERS and Pruhlednost sub-sections.
+                // The service's own section "SRV\" plus its name is removed, with its TREEVIEW,
+                // LAYERS and Pruhlednost sub-sections; other services whose name starts with it stay.
                 foreach (string sluzba in sluzby)
                 {
-                    if (sluzba.Contains(adresarSluzby))
+                    if ((sluzba + "\\").StartsWith(adresarSluzby + "\\", StringComparison.Ordinal))
                     {
                         Ini.DeleteSectFromIni(clientFile, sluzba);
                     }
@@ -898,13 +898,7 @@ namespace WmsTree2
                 // depth-first, so the last checked node visited sets them.
                 if (!treeView.multiCheck && node.Tag != null)
                 {
-                    if (node.StateImageIndex == 0) //odchytává nevybrané
-                    {
-                        srsCombo.Items.Clear();
-                        formatCombo.Items.Clear();
-                    }
-
-                    else FormatFromLayer(((MyTag)node.Tag).name);
+                    if (node.StateImageIndex != 0) FormatFromLayer(((MyTag)node.Tag).name);
                 }
             }
 
@@ -1846,6 +1840,8 @@ namespace WmsTree2
             this.Name = "FormWmsMain";
             this.TopMost = true;
             this.HelpButtonClicked += new System.ComponentModel.CancelEventHandler(this.Form1_HelpButtonClicked);
+            this.KeyPreview = true;
+            this.KeyDown += (s, k) => { if (k.KeyCode == Keys.F1) Form1_HelpButtonClicked(s, null); };
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.Form1_FormClosing);
             this.Shown += new System.EventHandler(this.Form1_Shown);
             this.ResumeLayout(false);

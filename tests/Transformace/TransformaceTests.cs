@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using BriteLor;
 using CyraDex.DMT;
 using Transformace_bodu;
+using WmsTree2;
 using Xunit;
 
 namespace Tests.Transformace
@@ -142,6 +143,45 @@ namespace Tests.Transformace
                 Shoda(Podobnost, Klic(f));
                 Assert.Equal(3, double.Parse(Pole<TextBox>(f, "zchyba").Text));
                 Assert.Contains("Hodnoty Klíče byly načteny do kolenek.", d.Texty);
+            }
+        }
+
+        [Fact]
+        public void ChybejiciSouborKliceNicNenacte()
+        {
+            using (var t = new TempDir())
+            using (var d = new Odpovedi())
+            using (var f = Otevri("m.bod"))
+            {
+                Nastav(f, Podobnost);
+                Pole<FileIn>(f, "inklicfiledlg").ComText(t.File("chybi.klc"));
+                Klik(f, "buttonKlicIn");
+                Pole<FileIn>(f, "inklicDMT").ComText(t.File("chybi.bod"));
+                Klik(f, "buttonklicDMT");
+                Shoda(Podobnost, Klic(f));
+                Assert.Equal(2, d.Texty.Count);
+                Assert.All(d.Texty, x => Assert.StartsWith("Soubor neexistuje", x));
+            }
+        }
+
+        /// <summary>F1 jako pod Mono: klávesu dostane prvek s fokusem, formulář jen přes KeyPreview.</summary>
+        [Fact]
+        public void F1OtevreNapovedu()
+        {
+            using (var t = new TempDir())
+            {
+                File.WriteAllText(t.File("client.ini"), "[Settings]\r\nVerze=24.4.1\r\n");
+                foreach (Form f in new Form[] { Otevri("m.bod"), new FormWmsMain(), new FormRovina { firstFill = "" } })
+                {
+                    f.Show();
+                    Application.DoEvents();
+                    Control c = f;
+                    while (c.Controls.Count > 0) c = c.Controls[0];
+                    typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(c, new object[] { Message.Create(c.Handle, 0x100, (IntPtr)Keys.F1, IntPtr.Zero) });
+                    Assert.Single(Application.OpenForms.OfType<HelpWindow>()).Close();
+                    f.Close();
+                }
             }
         }
 

@@ -97,6 +97,48 @@ namespace Tests.WmsTree2
         }
 
         [Fact]
+        public void WMTS_znovu_otevrena_ukaze_ulozeny_format_a_souradnice()
+        {
+            using (var t = new TempDir())
+            using (var srv = new CapServer())
+            {
+                string ini = ClientIni(t, srv, "wmts");
+                // vybraná Ortofoto, za ní ve stromu nevybraná Mapa
+                File.AppendAllText(ini, "FormatTx=image/png\r\nCoordSysTx=jtsk\r\n[SRV\\wmts\\TREEVIEW]\r\n0.=10\r\n0.0.=18\r\n0.1.=17\r\n");
+                var fm = new FormWmsMain();
+                string vyber = null;
+                Okna.Scenar(Okna.Okno<FormWmsMain>(f =>
+                {
+                    if (!Nacteno(f)) return false;
+                    vyber = f.formatCombo.Text + " " + Okna.Pole<ComboBox>(f, "srsCombo").Text;
+                    Okna.Klik(f, "buttonStorno");
+                    return true;
+                }));
+                Application.Run(fm);
+
+                Assert.Equal("image/png jtsk", vyber);
+            }
+        }
+
+        [Fact]
+        public void Smazani_sluzby_necha_sluzbu_se_jmenem_od_ni_odvozenym()
+        {
+            using (var t = new TempDir())
+            {
+                string ini = t.File("client.ini");
+                File.WriteAllText(ini, "[Settings]\r\nVerze=24.4.1\r\n[SRVList]\r\n--- ZABAGED=http://127.0.0.1/wms\r\n--- ZABAGED (WMTS)=http://127.0.0.1/wmts\r\n"
+                    + "[SRV\\--- ZABAGED]\r\nWMTS=no\r\n[SRV\\--- ZABAGED\\TREEVIEW]\r\n0.=10\r\n[SRV\\--- ZABAGED (WMTS)]\r\nWMTS=yes\r\n[SRV\\--- ZABAGED (WMTS)\\LAYERS]\r\norto=\r\n");
+                using (var fm = new FormWmsMain())
+                    fm.DeleteService(new[] { 0 });
+
+                Assert.Empty(Klice(ini, "SRV\\--- ZABAGED"));
+                Assert.Empty(Klice(ini, "SRV\\--- ZABAGED\\TREEVIEW"));
+                Assert.Equal("yes", Cti(ini, "SRV\\--- ZABAGED (WMTS)", "WMTS"));
+                Assert.Equal(new[] { "orto" }, Klice(ini, "SRV\\--- ZABAGED (WMTS)\\LAYERS"));
+            }
+        }
+
+        [Fact]
         public void Pridat_sluzbu_s_prihlasenim()
         {
             using (var t = new TempDir())

@@ -746,6 +746,7 @@ public partial class Form1 : Form
 				this.ShowIcon = false;
 				this.Text = "Transformace bodů";
 				this.HelpButtonClicked += new System.ComponentModel.CancelEventHandler(this.HelpClicked);
+				this.KeyDown += (s, k) => { if (k.KeyCode == Keys.F1) HelpClicked(s, null); };
 				this.Shown += new System.EventHandler(this.Form1_Shown);
 				this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.Press_esc);
 				this.groupKlic.ResumeLayout(false);
@@ -1005,7 +1006,7 @@ public partial class Form1 : Form
 
 		private void buttonKlicIn_Click(object sender, System.EventArgs e)
 		{
-			inklicfiledlg.Proceed();
+			if (!inklicfiledlg.Proceed()) return;
 			// Nothing is read when no file name was entered. The name is cleared after loading.
 			if(!string.IsNullOrEmpty(inklicfiledlg.ComText()))
 			{
@@ -1018,7 +1019,7 @@ public partial class Form1 : Form
 		
 		private void buttonklicDMT_Click(object sender, System.EventArgs e)
 		{
-			inklicDMT.Proceed();
+			if (!inklicDMT.Proceed()) return;
 			if(!string.IsNullOrEmpty(inklicDMT.ComText()))
 			{
 				string model = CyraDex.Lib.Tool.GetName(inklicDMT.ComText());
