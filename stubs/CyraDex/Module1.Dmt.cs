@@ -4,8 +4,9 @@
 //  - model <jméno>: body v <jméno>.bod jako ploché doubly Y, X, Z na bod, hrany v .hrn (18 B na
 //    záznam Trh), trojúhelníky v .trj (14 B, Trt), záznamy rb v .rbo (16 B), bp v .bpr (16 B, Prevod).
 //    Ostatní položky bodu (priorita, typ, ukaz) model neukládá, mají výchozí hodnoty.
-// Rotace kolem bodu, hledání trojúhelníku a interpolace patří celému výpočetnímu jádru DMT:
-// zde jsou jen jednoduché náhrady, které nechají kód běžet.
+// Rotace kolem bodu (dmtrot, dmthop) a hledání trojúhelníku bodu (hletr) chodí po záznamech hran
+// a trojúhelníků modelu; výška v bodě je rovina jeho trojúhelníku. Jádro DMT plochu pro bodspl
+// vyhlazovalo, tady bodspl = bodlin.
 global using ExternalDLL = global::Module1;
 
 using System;
@@ -301,23 +302,94 @@ internal static unsafe partial class Module1
             gethr(h, &hr, i);
             if (hr.ip1 == cisbo || hr.ip2 == cisbo)
             {
-                rot->cishr = i; rot->cistr = hr.it1; rot->dalsitr = hr.it2;
-                rot->cistszb = hr.ip1 == cisbo ? hr.ip2 : hr.ip1; rot->szbbr = cisbo;
-                rot->hranica = (byte)(hr.it1 == 0 || hr.it2 == 0 ? 1 : 0);
+                NastavHranu(rot, i);
                 return;
             }
         }
     }
-    internal static void dmtrot(void* rot) { }
-    internal static void dmthop(void* rot) { }
+    /// <summary>Hrana h kolem bodu cisbo: cistr je trojúhelník ve směru rotace (vlevo od cisbo→cistszb
+    /// při kladné), dalsitr ten druhý, hranica 1 u hrany na hranici modelu.</summary>
+    private static void NastavHranu(Tdmtrot* rot, int h)
+    {
+        Trh hr;
+        gethr(rot->tdmtd, &hr, h);
+        bool vlevo = (hr.ip1 == rot->cisbo) == (rot->cislosmer >= 0);
+        rot->cishr = h; rot->cistr = vlevo ? hr.it1 : hr.it2; rot->dalsitr = vlevo ? hr.it2 : hr.it1;
+        rot->cistszb = hr.ip1 == rot->cisbo ? hr.ip2 : hr.ip1; rot->szbbr = rot->cisbo;
+        rot->hranica = (byte)(hr.it1 == 0 || hr.it2 == 0 ? 1 : 0);
+    }
+    /// <summary>Hrana po hraně h kolem bodu cisbo přes trojúhelník na straně směru; 0 na hranici modelu.</summary>
+    private static int DalsiHrana(long m, int h, int cisbo, bool kladne)
+    {
+        Trh hr; Trt tr;
+        gethr(m, &hr, h);
+        gettr(m, &tr, (hr.ip1 == cisbo) == kladne ? hr.it1 : hr.it2);
+        foreach (int i in new[] { tr.ih0, tr.ih1, tr.ih2 })
+        {
+            gethr(m, &hr, i);
+            if (i != h && (hr.ip1 == cisbo || hr.ip2 == cisbo))
+                return i;
+        }
+        return 0;
+    }
+    /// <summary>Posun na další hranu kolem bodu; na hranici modelu pokračuje od druhé hraniční hrany
+    /// bodu (k ní vede rotace zpět), takže celá otočka končí na první hraně.</summary>
+    internal static void dmtrot(void* r)
+    {
+        Tdmtrot* rot = (Tdmtrot*)r;
+        bool kladne = rot->cislosmer >= 0;
+        int h = DalsiHrana(rot->tdmtd, rot->cishr, rot->cisbo, kladne);
+        if (h == 0)
+            for (int z = rot->cishr; z != 0; z = DalsiHrana(rot->tdmtd, z, rot->cisbo, !kladne))
+                h = z;
+        NastavHranu(rot, h);
+    }
+    /// <summary>Rotace přejde na vzdálený bod aktuální hrany a pokračuje kolem něj od téže hrany.</summary>
+    internal static void dmthop(void* r)
+    {
+        Tdmtrot* rot = (Tdmtrot*)r;
+        rot->cisbo = rot->cistszb;
+        NastavHranu(rot, rot->cishr);
+    }
     internal static int dmtprini(void* pr, int tmbfil) { ((Tdmtpr*)pr)->tmbfil = tmbfil; return 0; }
-    internal static void initr(void* pr) { }
-    internal static void dejtr(void* pr) { }
+    /// <summary>Nový bod: zatím v žádném trojúhelníku.</summary>
+    internal static void initr(void* pr) { Tdmtpr* p = (Tdmtpr*)pr; p->ctr = 1; p->cistr = -1; }
+    /// <summary>Pracovní stav interpolace se zahodí (náhrada nic nealokuje).</summary>
+    internal static void dejtr(void* pr) { initr(pr); }
+    /// <summary>Trojúhelník, ve kterém leží (x, y); bod mimo model: ctr = 1, cistr = -1.</summary>
     internal static void hletr(void* pr, double x, double y)
     {
-        Tdmtpr* p = (Tdmtpr*)pr; p->x = x; p->y = y; p->ctr = 1; p->cistr = -1;
+        Tdmtpr* p = (Tdmtpr*)pr; p->x = x; p->y = y; p->covno = 0;
+        initr(pr);
+        for (int t = 1; t <= maxtr(p->tmbfil); t++)
+            if (RovinaTr(p->tmbfil, t, x, y, out double z) >= -1e-9)
+            {
+                nasttr(pr, t);
+                return;
+            }
     }
-    internal static void nasttr(void* pr, int ctr) { }
-    internal static double bodlin(void* pr) { return ry; }
-    internal static double bodspl(void* pr) { return ry; }
+    /// <summary>Aktuálním trojúhelníkem bodu (x, y) z hletr bude ctr.</summary>
+    internal static void nasttr(void* pr, int ctr) { Tdmtpr* p = (Tdmtpr*)pr; p->cistr = ctr; p->ctr = 0; p->covno = 0; }
+    /// <summary>Výška roviny trojúhelníku t v (x, y); vrací nejmenší barycentrickou souřadnici
+    /// (záporná: bod leží mimo trojúhelník).</summary>
+    private static double RovinaTr(long m, int t, double x, double y, out double z)
+    {
+        Trt tr; Trh a, b; Trf p1, p2, p3;
+        gettr(m, &tr, t); gethr(m, &a, tr.ih0); gethr(m, &b, tr.ih1);
+        getbo(m, &p1, a.ip1); getbo(m, &p2, a.ip2); getbo(m, &p3, b.ip1 != a.ip1 && b.ip1 != a.ip2 ? b.ip1 : b.ip2);
+        double d = (p2.x - p1.x) * (p3.y - p1.y) - (p3.x - p1.x) * (p2.y - p1.y);
+        double l2 = ((x - p1.x) * (p3.y - p1.y) - (p3.x - p1.x) * (y - p1.y)) / d;
+        double l3 = ((p2.x - p1.x) * (y - p1.y) - (x - p1.x) * (p2.y - p1.y)) / d;
+        z = (1 - l2 - l3) * p1.z + l2 * p2.z + l3 * p3.z;
+        return Math.Min(1 - l2 - l3, Math.Min(l2, l3));
+    }
+    /// <summary>Výška roviny trojúhelníku cistr v bodě (x, y) z hletr.</summary>
+    internal static double bodlin(void* pr)
+    {
+        Tdmtpr* p = (Tdmtpr*)pr;
+        RovinaTr(p->tmbfil, p->cistr, p->x, p->y, out double z);
+        return z;
+    }
+    /// <summary>Jádro plochu vyhlazovalo; náhrada vrací totéž co bodlin.</summary>
+    internal static double bodspl(void* pr) { return bodlin(pr); }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using CyraDex.DMT;
 using CyraDex.Lib;
@@ -25,6 +26,67 @@ namespace Tests.CyraDexDmt
             string pbd = t.File("teren.pbd");
             File.WriteAllLines(pbd, new[] { "1 0 0 1", "2 10 0 2", "3 0 10 3", "4 10 10 4", "5 5 5 5" });
             return pbd;
+        }
+
+        /// <summary>Bod 1 (0, 0) uvnitř pětiúhelníku bodů 2–6; hranici modelu tvoří body 4, 5, 8, 7.</summary>
+        private static readonly double[,] xy = { { 0, 0 }, { 10, 0 }, { 3, 9.5 }, { -8, 6 }, { -8, -6 }, { 3, -9.5 }, { 25, 20 }, { -6, -25 } };
+
+        /// <summary>Model z bodů xy s výškou z(x, y), jak ho dělá GenDMT32.</summary>
+        private static Model Teren(TempDir t, Func<double, double, double> z)
+        {
+            File.WriteAllText(t.File("GenNet1.dmi"), "");
+            var radky = new string[xy.GetLength(0)];
+            for (int i = 0; i < radky.Length; i++)
+                radky[i] = FormattableString.Invariant($"{i + 1} {xy[i, 1]} {xy[i, 0]} {z(xy[i, 0], xy[i, 1])}");
+            File.WriteAllLines(t.File("teren.pbd"), radky);
+            Assert.False(Okno(() => Generace.GenerRun(t.File("teren.pbd"))));
+            return new Model(t.File("teren"), LockMode._MBF_LOCK, What._DMTD_BO);
+        }
+
+        private static double Rovina(double x, double y) => 200 + 0.3 * x - 0.2 * y;
+
+        [Fact]
+        public void DejSousedyDaVsechnySousedyVnitrnihoIHranicnihoBodu()
+        {
+            using (var t = new TempDir())
+            {
+                var M = Teren(t, Rovina);
+                Assert.Equal(new[] { 2, 3, 4, 5, 6 }, M.DejSousedy(1).OrderBy(i => i));
+                Assert.Equal(new[] { 1, 4, 6, 8 }, M.DejSousedy(5).OrderBy(i => i));
+                M.dmtdend();
+            }
+        }
+
+        [Fact]
+        public void KrivostRovinyJeNulaAParaboloiduKladna()
+        {
+            using (var t = new TempDir())
+            {
+                var M = Teren(t, Rovina);
+                Assert.Equal(0, M.GaussianCurvature(1, M.DejSousedy(1)), 9);
+                M.MeanCurvature(1, M.DejSousedy(1), out _, out _, out _, out double kh, out _, out _, out _);
+                Assert.Equal(0, kh, 9);
+                M.dmtdend();
+                M = Teren(t, (x, y) => x * x + y * y);
+                Assert.True(M.GaussianCurvature(1, M.DejSousedy(1)) > 0);
+                M.MeanCurvature(1, M.DejSousedy(1), out _, out _, out double kz, out kh, out _, out _, out _);
+                Assert.True(kh > 0 && kz > 0);
+                M.dmtdend();
+            }
+        }
+
+        [Fact]
+        public void BodlinDaVyskuRovinyUvnitrANicVne()
+        {
+            using (var t = new TempDir())
+            {
+                var M = Teren(t, Rovina);
+                var P = new Pruchod(M.tdmtd);
+                Assert.True(P.bodlin(1, 2, out double z));
+                Assert.Equal(Rovina(1, 2), z, 9);
+                Assert.False(P.bodlin(30, -20, out z));
+                M.dmtdend();
+            }
         }
 
         [Fact]

@@ -21,6 +21,14 @@ namespace  CyraDex.DMT
 		
 	  Tdmtpr * pr;
 
+		///<summary>
+		///Alokuje pracovní stav průchodu modelem tdmtd.
+		///</summary>
+		public Pruchod(int tdmtd) {
+			pr = (Tdmtpr*)ExternalDLL.malloc((uint)sizeof(Tdmtpr));
+			dmtprini(tdmtd);
+		}
+
 		unsafe int dmtprini(int tmbfil) =>
 			ExternalDLL.dmtprini(pr, tmbfil);
 
