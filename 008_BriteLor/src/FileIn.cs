@@ -15,14 +15,24 @@ namespace BriteLor
         private TextBox textPath;
         private Button buttonBrowse;
 
-        /// <summary>Při zobrazení vyplnit poslední cestu ze sekce Sekce.</summary>
+        /// <summary>Vyplnit poslední cestu ze sekce Sekce, jakmile je Sekce nastavena (DefaultFill se nastaví dřív).</summary>
         public bool DefaultFill { get; set; }
         /// <summary>Přípony souborů bez tečky, první je výchozí.</summary>
         public string[] FileType { get; set; } = new string[0];
         public bool IsDirectory { get; set; }
         public bool IsMandatory { get; set; }
         public bool IsOutput { get; set; }
-        public string Sekce { get; set; } = "";
+        public string Sekce
+        {
+            get { return sekce; }
+            set
+            {
+                sekce = value;
+                if (DefaultFill && ComText().Length == 0 && !DesignMode)
+                    ComText(LastPath());
+            }
+        }
+        private string sekce = "";
 
         public FileIn()
         {
@@ -90,13 +100,6 @@ namespace BriteLor
         private string LastPath()
         {
             return string.IsNullOrEmpty(Sekce) ? "" : Ini.ReadFromIni(DmtPath.GetDmtIniName(), Sekce, "LastPath");
-        }
-
-        protected override void OnLoad(EventArgs e)
-        {
-            if (DefaultFill && ComText().Length == 0 && !DesignMode)
-                ComText(LastPath());
-            base.OnLoad(e);
         }
 
         private void buttonBrowse_Click(object sender, EventArgs e)

@@ -87,9 +87,8 @@ namespace BriteLor
                 string[] files = Directory.GetFiles(inDir, "*.*", SearchOption.AllDirectories);
                 foreach (string file in files)
                 {
-                    // The empty directory path puts every file at the archive root, so subfolder
-                    // structure is not kept.
-                    archive.AddFile(file, "");
+                    // Each file keeps its folder relative to inDir.
+                    archive.AddFile(file, Path.GetDirectoryName(file.Substring(inDir.Length)));
                 }
                 archive.Save();
             }

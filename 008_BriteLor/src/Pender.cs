@@ -27,10 +27,10 @@ namespace BriteLor {
                 pend.Close();
             };
             
-            // The worker starts before ShowDialog blocks the caller. RunWorkerCompleted closes the
+            // The worker starts once the window is shown. RunWorkerCompleted closes the
             // dialog even when Fce throws, and that exception stays in arg.Error and is not
             // rethrown.
-            b1.RunWorkerAsync();
+            pend.Shown += (sender1, e1) => b1.RunWorkerAsync();
             pend.ShowDialog();
         }
     }

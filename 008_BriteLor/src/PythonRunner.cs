@@ -40,6 +40,7 @@ namespace BriteLor
             {
                 using (StreamReader reader = process.StandardOutput)
                 {
+                    Directory.CreateDirectory(DmtPath.GetLocalDmtPath("WmsCache"));
                     using (StreamWriter sw = new StreamWriter(DmtPath.GetLocalDmtPath("WmsCache\\wps_rain.log"), false))
                     {
                         // ReadToEnd returns only when the script closes stdout. The log is
@@ -63,6 +64,7 @@ namespace BriteLor
             {
                 using (StreamReader reader = process.StandardOutput)
                 {
+                    Directory.CreateDirectory(DmtPath.GetLocalDmtPath("WmsCache"));
                     using (StreamWriter sw = new StreamWriter(DmtPath.GetLocalDmtPath("WmsCache\\wfs_bpej.log"), false))
                     {
                         sw.Write(reader.ReadToEnd());

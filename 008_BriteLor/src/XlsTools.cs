@@ -13,7 +13,10 @@ namespace BriteLor
         {
             try
             {
-                Process.Start(xlsName);
+                if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+                    Process.Start("xdg-open", "\"" + xlsName + "\"");
+                else
+                    Process.Start(xlsName);
             }
             catch (Exception ex)
             {

@@ -93,11 +93,11 @@ namespace Tests.BriteLor
             {
                 Directory.CreateDirectory(t.File("in/sub"));
                 File.WriteAllText(t.File("in/a.txt"), "A");
-                File.WriteAllText(t.File("in/sub/b.txt"), "B");
+                File.WriteAllText(t.File("in/sub/a.txt"), "B");
                 Packer.Compress(t.File("in"), t.File("x.zip"));
                 Packer.Decompress(t.File("x.zip"), t.File("out"));
                 Assert.Equal("A", File.ReadAllText(t.File("out/a.txt")));
-                Assert.Equal("B", File.ReadAllText(t.File("out/b.txt")));
+                Assert.Equal("B", File.ReadAllText(t.File("out/sub/a.txt")));
             }
         }
 

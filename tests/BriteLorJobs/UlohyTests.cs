@@ -1,5 +1,10 @@
+extern alias l2;
+using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using BriteLor;
@@ -15,7 +20,6 @@ namespace Tests.BriteLorJobs
             using (var t = new TempDir())
             {
                 File.WriteAllText(t.File("bbox.txt"), "20 10\n40 30\n");
-                Directory.CreateDirectory(t.File("WmsCache"));
                 PythonRunner.ExecuteWPS(t.File("bbox.txt"), t.File("srazky.csv"), "N2");
                 PythonRunner.ExecuteWFS(t.File("bbox.txt"), t.File("bpej.json"), "/usr/bin");
                 Assert.Equal("x;y;Nx;uhrn\n20.0;10.0;N2;\n40.0;30.0;N2;\n", File.ReadAllText(t.File("srazky.csv")));
@@ -63,9 +67,41 @@ namespace Tests.BriteLorJobs
         public void PenderCekaNaPraciVOkne()
         {
             int hotovo = 0;
+            bool okno = false;
             Pender.Exec(() => { Thread.Sleep(300); hotovo++; }, "Komprimuji");
-            Pender.Exec(() => hotovo++, "Rychlá práce");
-            Assert.Equal(2, hotovo);
+            using (var volajici = new Form())
+            {
+                // ShowDialog zakazuje okno volajícího pomalu, okno čekání se ukáže až po chvíli
+                volajici.EnabledChanged += (s, e) => Thread.Sleep(300);
+                volajici.Show();
+                // práce, která skončí hned, běží až v zobrazeném okně, a okno se pak samo zavře
+                Pender.Exec(() => okno = Application.OpenForms.OfType<Pending>().Any(f => f.Visible), "Rychlá práce");
+            }
+            Assert.Equal(1, hotovo);
+            Assert.True(okno);
+            Assert.Empty(Application.OpenForms.OfType<Pending>());
+        }
+
+        [Fact]
+        public unsafe void TabulkuOtevreXdgOpen()
+        {
+            using (var t = new TempDir())
+            using (new Dialogy())
+            {
+                string xls = t.File("protokol.xlsx"), zaznam = t.File("otevreno.txt"), path = Environment.GetEnvironmentVariable("PATH");
+                File.WriteAllText(xls, "");
+                // náhrada xdg-open zapíše svůj argument
+                File.WriteAllText(t.File("xdg-open"), "#!/bin/sh\necho \"$1\" > '" + zaznam + "'\n");
+                Process.Start("chmod", "+x " + t.File("xdg-open")).WaitForExit();
+                Environment.SetEnvironmentVariable("PATH", t.Path + ":" + path);
+                try
+                {
+                    l2::Module1.ffn((sbyte*)Marshal.StringToHGlobalAnsi(xls));
+                    Dialogy.Cekej(() => File.Exists(zaznam) && File.ReadAllText(zaznam).Length > 0, 5000);
+                }
+                finally { Environment.SetEnvironmentVariable("PATH", path); }
+                Assert.Equal(xls + "\n", File.ReadAllText(zaznam));
+            }
         }
     }
 }

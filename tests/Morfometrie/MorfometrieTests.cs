@@ -115,8 +115,11 @@ namespace Tests.Morfometrie
             using (var t = new TempDir())
             {
                 string shp = Bpej(t);
+                // poslední soubor BPEJ a sloupec zvolený minule
+                Ini.WriteToIni(DmtPath.GetDmtIniName(), "Morfometrie_bpej", "LastPath", shp);
+                Ini.WriteToIni(DmtPath.GetLocalDmtPath("morfometrie.ini"), "LastChoice", "bpejCol", "1");
                 var chyby = new List<string>();
-                var form = new global::Morfometrie.Form1();
+                Form form = null;
                 // chybové okno (MsgBoxTop) se zavře a zapamatuje
                 var casovac = new Timer { Interval = 200 };
                 casovac.Tick += (s, e) =>
@@ -124,11 +127,12 @@ namespace Tests.Morfometrie
                     foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != form).ToList()) { chyby.Add(f.Text); f.Close(); }
                 };
                 casovac.Start();
-                typeof(global::Morfometrie.Form1).GetMethod("InitBpejColumns", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { shp });
+                form = new global::Morfometrie.Form1();
                 casovac.Stop();
                 var combo = (ComboBox)typeof(global::Morfometrie.Form1).GetField("inBpejCol", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
                 Assert.Empty(chyby);
                 Assert.Equal(new[] { "BPEJ", "PLOCHA" }, combo.Items.Cast<string>());
+                Assert.Equal("PLOCHA", combo.Text);
                 form.Dispose();
             }
         }
