@@ -91,9 +91,6 @@ public enum Mode { _MBF_O_READ = 0, _MBF_O_CREATE = 1 }
 
 internal static unsafe partial class Module1
 {
-    /// <summary>Hodnota vrácená, když bod neleží v modelu.</summary>
-    internal static double ry = 0.0;
-
     // ---------------- paměť ----------------
     internal static void* malloc(uint size)
     {
@@ -359,7 +356,7 @@ internal static unsafe partial class Module1
     /// <summary>Trojúhelník, ve kterém leží (x, y); bod mimo model: ctr = 1, cistr = -1.</summary>
     internal static void hletr(void* pr, double x, double y)
     {
-        Tdmtpr* p = (Tdmtpr*)pr; p->x = x; p->y = y; p->covno = 0;
+        Tdmtpr* p = (Tdmtpr*)pr; p->x = x; p->y = y;
         initr(pr);
         for (int t = 1; t <= maxtr(p->tmbfil); t++)
             if (RovinaTr(p->tmbfil, t, x, y, out double z) >= -1e-9)

@@ -119,11 +119,12 @@ static unsafe partial class Program
                     // tabulka = jméno souboru; první řádek jsou sloupce, oddělovač ;
                     string[] radky = File.ReadAllLines(csv);
                     string tab = Path.GetFileNameWithoutExtension(csv);
+                    List<string> sloupce = radky[0].Split(';').ToList();
                     db.TryDeleteTable(tab);
-                    ok &= db.CreateTable(tab, radky[0].Split(';').ToList());
+                    ok &= db.CreateTable(tab, sloupce);
                     db.StartTransaction();
                     foreach (string radek in radky.Skip(1))
-                        ok &= db.InsertIntoTableWithoutCommit(tab, radky[0].Split(';').ToList(), radek.Split(';').ToList());
+                        ok &= db.InsertIntoTableWithoutCommit(tab, sloupce, radek.Split(';').ToList());
                     db.EndTransaction();
                 }
                 db.TryDeleteTable(p[1]);
