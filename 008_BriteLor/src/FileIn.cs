@@ -28,11 +28,23 @@ namespace BriteLor
             set
             {
                 sekce = value;
-                if (DefaultFill && ComText().Length == 0 && !DesignMode)
-                    ComText(LastPath());
+                FillLastPath();
             }
         }
         private string sekce = "";
+
+        /// <summary>Při prvním zobrazení znovu, kdyby pole mezitím vyprázdnil formulář (skryté pole se nezobrazí).</summary>
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            FillLastPath();
+        }
+
+        private void FillLastPath()
+        {
+            if (DefaultFill && ComText().Length == 0 && !DesignMode)
+                ComText(LastPath());
+        }
 
         public FileIn()
         {

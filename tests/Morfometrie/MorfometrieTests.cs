@@ -114,23 +114,25 @@ namespace Tests.Morfometrie
         {
             using (var t = new TempDir())
             {
-                string model = Model(t, (x, y) => 0.1 * y), grid = t.File("moje modely/g.asc");
                 Directory.CreateDirectory(t.File("moje modely"));
+                // poslední cesty modelu a všech čtyř výstupů; dialog je při zobrazení vyplní
+                Ini.WriteToIni(DmtPath.GetDmtIniName(), "DTM", "LastPath", Model(t, (x, y) => 0.1 * y));
+                var vystupy = new[] { "grid", "slope", "A", "LS" }.ToDictionary(v => v, v => t.File("moje modely/" + v + ".asc"));
+                foreach (var v in vystupy) Ini.WriteToIni(DmtPath.GetDmtIniName(), "Morfometrie_" + v.Key, "LastPath", v.Value);
                 System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
                 var form = new global::Morfometrie.Form1();
-                ((global::BriteLor.FileIn)form.Controls.Find("inModel", true)[0]).ComText(model);
-                ((global::BriteLor.FileIn)form.Controls.Find("outGrid", true)[0]).ComText(grid);
                 // hlášení Hotovo (nebo chybu) zavře časovač; dialog se po výpočtu zavře sám
                 var casovac = new Timer { Interval = 200 };
                 casovac.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != form).ToList()) f.Close(); };
                 casovac.Start();
                 form.Show();
+                Assert.Equal(vystupy.Values, new[] { "outGrid", "outSlp", "outA", "outLS" }.Select(n => ((global::BriteLor.FileIn)form.Controls.Find(n, true)[0]).ComText()));
                 ((Button)form.Controls.Find("okBotton", true)[0]).PerformClick();
                 for (int i = 0; i < 1500 && !form.IsDisposed; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(20); }
                 casovac.Stop();
                 // Form1 nechá ve statické události handler dokončeného workeru: další výpočty testů by na něm spadly.
                 typeof(EventsClass).GetField("ProgressChanged", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-                Assert.True(File.Exists(grid));
+                Assert.All(vystupy.Values, v => Assert.True(File.Exists(v)));
             }
         }
 

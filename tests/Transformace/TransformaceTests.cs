@@ -13,12 +13,12 @@ using Xunit;
 
 namespace Tests.Transformace
 {
-    /// <summary>Zavře každé hlášení (MessageBox) odpovědí Ano/OK a zapamatuje si jeho text.</summary>
+    /// <summary>Zavře každé hlášení (MessageBox) odpovědí (Ano/OK, nebo danou) a zapamatuje si jeho text.</summary>
     internal sealed class Odpovedi : IDisposable
     {
         public readonly List<string> Texty = new List<string>();
         private readonly Timer timer = new Timer { Interval = 100 };
-        public Odpovedi()
+        public Odpovedi(DialogResult odpoved = DialogResult.Yes)
         {
             timer.Tick += (s, e) =>
             {
@@ -26,7 +26,7 @@ namespace Tests.Transformace
                     if (f.GetType().Name == "MessageBoxForm")
                     {
                         Texty.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f));
-                        f.DialogResult = DialogResult.Yes;
+                        f.DialogResult = odpoved;
                     }
             };
             timer.Start();
@@ -143,6 +143,26 @@ namespace Tests.Transformace
                 Shoda(Podobnost, Klic(f));
                 Assert.Equal(3, double.Parse(Pole<TextBox>(f, "zchyba").Text));
                 Assert.Contains("Hodnoty Klíče byly načteny do kolenek.", d.Texty);
+            }
+        }
+
+        [Fact]
+        public void KlicNeprepiseSouborPoNeAniBezJmena()
+        {
+            using (var t = new TempDir())
+            using (var d = new Odpovedi(DialogResult.No))
+            using (var f = Otevri("m.bod"))
+            {
+                File.WriteAllText(t.File("k.klc"), "stary klic");
+                Nastav(f, Podobnost);
+                Pole<FileIn>(f, "outklicfiledlg").ComText(t.File("k.klc"));
+                Klik(f, "buttonKlicOut");
+                Assert.Equal("stary klic", File.ReadAllText(t.File("k.klc")));
+                // prázdné jméno: jen hlášení, dialog zůstane otevřený
+                Pole<FileIn>(f, "outklicfiledlg").ComText("");
+                Klik(f, "buttonKlicOut");
+                Assert.False(f.IsDisposed);
+                Assert.Equal(2, d.Texty.Count);
             }
         }
 

@@ -999,7 +999,7 @@ public partial class Form1 : Form
 		{
 			// The boxes are copied into the buffer before writing, so the file matches the dialog.
 			KlicFromDialog();
-			outklicfiledlg.Proceed();
+			if (!outklicfiledlg.Proceed()) return;
 			WriteKlc(outklicfiledlg.ComText());
 					  
 		}
