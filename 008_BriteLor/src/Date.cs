@@ -12,7 +12,7 @@ namespace BriteLor
 
        /// <summary>
        /// Takes piece i of the default date-time text after splitting on spaces: 0 is the date, 1
-       /// the time.
+       /// the time (all after the date, with AM/PM where the culture has it).
        /// </summary>
        private static string Get(int i)
         {
@@ -20,7 +20,7 @@ namespace BriteLor
             // The default culture sets this text's format, including which piece comes first.
             string s = GetDateTime().ToString();
             string[] s2 = s.Split(' ');
-            return s2[i];
+            return i == TIME_ROW ? s.Substring(s.IndexOf(' ') + 1) : s2[i];
         }
 
        public static string GetDate(){

@@ -31,9 +31,9 @@ namespace BriteLor
         public DataTable GetDataTable(string sql)
         {
             DataTable dt = new DataTable();
+            SQLiteConnection cnn = new SQLiteConnection(dbConnection);
             try
             {
-                SQLiteConnection cnn = new SQLiteConnection(dbConnection);
                 cnn.Open();
                 SQLiteCommand mycommand = new SQLiteCommand(cnn);
                 mycommand.CommandText = sql;
@@ -46,6 +46,10 @@ namespace BriteLor
             {
                 throw;
             }
+            finally
+            {
+                cnn.Close();
+            }
             return dt;
         }
 
@@ -53,21 +57,36 @@ namespace BriteLor
         {
             SQLiteConnection cnn = new SQLiteConnection(dbConnection);
             cnn.Open();
-            SQLiteCommand mycommand = new SQLiteCommand(cnn);
-            mycommand.CommandText = sql;
-            int rowsUpdated = mycommand.ExecuteNonQuery();
-            cnn.Close();
-            return rowsUpdated;
+            try
+            {
+                SQLiteCommand mycommand = new SQLiteCommand(cnn);
+                mycommand.CommandText = sql;
+                int rowsUpdated = mycommand.ExecuteNonQuery();
+                cnn.Close();
+                return rowsUpdated;
+            }
+            finally
+            {
+                cnn.Close();
+            }
         }
 
         public String ExecuteScalar(String sql)
         {
             SQLiteConnection cnn = new SQLiteConnection(dbConnection);
             cnn.Open();
-            SQLiteCommand mycommand = new SQLiteCommand(cnn);
-            mycommand.CommandText = sql;
-            object value = mycommand.ExecuteScalar();
-            cnn.Close();
+            object value;
+            try
+            {
+                SQLiteCommand mycommand = new SQLiteCommand(cnn);
+                mycommand.CommandText = sql;
+                value = mycommand.ExecuteScalar();
+                cnn.Close();
+            }
+            finally
+            {
+                cnn.Close();
+            }
             if (value != null)
             {
                 return value.ToString();
