@@ -116,6 +116,7 @@ namespace BriteLor
 
 				progressBar1.Visible = true;
 				Cursor = Cursors.WaitCursor;
+				mCompleted = false;
 				backgroundWorker.RunWorkerAsync();
 			}
 			catch (Exception x)
@@ -131,6 +132,7 @@ namespace BriteLor
 		{
 			try
 			{
+				workIsOK = false;
 				// Stale files from an earlier run are removed so the point count below reads only
 				// this run's output.
 				DeleteModel(filOut);
@@ -219,15 +221,20 @@ namespace BriteLor
 		}
 		private void backgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
 		{
+			mCompleted = true;
+			Enabled = true;
 			Cursor = Cursors.Default;
 			progressBar1.Visible = false;
 			if (e.Error != null)
 				MessageBox.Show(e.Error.Message);
-			if (workIsOK)
+			// An error after the point count (regeneration, copy) is not a success.
+			if (workIsOK && e.Error == null)
 			{
 				MessageBox.Show("Hotovo");
 				Close();
 			}
+			else if (mClosePending)
+				Close();
 		}
 		/// <summary>
 		/// Runs on the worker thread. Return 0 to stop; any other value means filOut.bod was

@@ -14,6 +14,7 @@ namespace BriteLor {
             BackgroundWorker b1 = new BackgroundWorker();
             b1.WorkerSupportsCancellation = true;
             Pending pend = new Pending(text);
+            System.Exception chyba = null;
             pend.FormClosing += (sender1, e1) =>
             {
                 b1.CancelAsync();
@@ -24,14 +25,16 @@ namespace BriteLor {
             };
             b1.RunWorkerCompleted += (obj, arg) =>
             {
+                chyba = arg.Error;
                 pend.Close();
             };
             
             // The worker starts once the window is shown. RunWorkerCompleted closes the
-            // dialog even when Fce throws, and that exception stays in arg.Error and is not
-            // rethrown.
+            // dialog even when Fce throws, and that exception is rethrown to the caller.
             pend.Shown += (sender1, e1) => b1.RunWorkerAsync();
             pend.ShowDialog();
+            if (chyba != null)
+                throw chyba;
         }
     }
 

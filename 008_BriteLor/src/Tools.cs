@@ -30,6 +30,7 @@ namespace BriteLor
                 RegistryKey regKey = localKey.OpenSubKey(@"Software\R-core\R", false);
                 // Always returns the 32-bit binary folder under the install path.
                 string dir = (string)regKey.GetValue("InstallPath") + @"\bin\i386";
+                regKey.Close();
                 localKey.Close();
 
                 return dir;
@@ -110,7 +111,8 @@ namespace BriteLor
             { 
                 string batch = Path.GetTempFileName();
                 // Changing the extension makes a different path, so the original .tmp file created
-                // by GetTempFileName stays on disk.
+                // by GetTempFileName is deleted first.
+                File.Delete(batch);
                 batch = Path.ChangeExtension(batch, "bat");
 
                 string txt = Path.GetTempFileName();
@@ -129,6 +131,7 @@ namespace BriteLor
                 proces.StartInfo.FileName = batch;
                 proces.Start();
                 proces.WaitForExit();
+                proces.Close();
 
                 int vrat = 0;
                 using (StreamReader sr = new StreamReader(txt))
@@ -221,9 +224,13 @@ namespace BriteLor
 
                     if (waitMilisecs > 0)
                     {
-                        // After a timeout the process may still be running. Reading ExitCode then
-                        // throws, and the exception is shown and rethrown.
-                        proces.WaitForExit(waitMilisecs);
+                        // A process still running after the timeout is ended, so ExitCode can be
+                        // read.
+                        if (!proces.WaitForExit(waitMilisecs))
+                        {
+                            proces.Kill();
+                            proces.WaitForExit();
+                        }
                     }
                     else
                     {

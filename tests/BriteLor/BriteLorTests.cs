@@ -132,5 +132,18 @@ namespace Tests.BriteLor
             f.IsMandatory = false;
             Assert.True(f.Proceed());
         }
+
+        [Fact]
+        public void RunProcessPoLimituProcesUkonci()
+        {
+            using (var t = new TempDir())
+            using (new Tests.BriteLorJobs.Dialogy())
+            {
+                // proces běží déle než limit 300 ms: skončí a soubor už nezapíše
+                Tools.RunProcess("sh", "-c \"sleep 1; touch '" + t.File("konec") + "'\"", 300);
+                System.Threading.Thread.Sleep(1500);
+                Assert.False(File.Exists(t.File("konec")));
+            }
+        }
     }
 }

@@ -105,5 +105,31 @@ namespace Tests.BriteLorJobs
                 Assert.Contains("m.dmi", d.Texty[0]);
             }
         }
+
+        [Fact]
+        public void ChybaPoSpocteniBoduSeNeohlasiJakoHotovo()
+        {
+            using (var t = new TempDir())
+            {
+                Bod(t.File("m.bod"), Mracno());
+                // generátor ve sdílené složce síť nezapíše: kopie výsledku .bpr selže
+                File.WriteAllText(t.File("GenDMT32.exe"), "#!/bin/sh\n");
+                System.Diagnostics.Process.Start("chmod", "+x " + t.File("GenDMT32.exe")).WaitForExit();
+                System.Environment.SetEnvironmentVariable("DMT_SHARED", t.Path);
+                var f = new FormRovina();
+                try
+                {
+                    var texty = Filtruj(f, t.File("m.bod"), t.File("r.bod"), () => Prvek<CheckBox>(f, "checkGener").Checked = true);
+                    Assert.Single(texty);
+                    Assert.Contains("TmpStBeBodOut.bpr", texty[0]);
+                    Assert.False(f.IsDisposed);
+                }
+                finally
+                {
+                    System.Environment.SetEnvironmentVariable("DMT_SHARED", null);
+                    f.Dispose();
+                }
+            }
+        }
     }
 }

@@ -103,5 +103,12 @@ namespace Tests.BriteLorJobs
                 Assert.Equal(xls + "\n", File.ReadAllText(zaznam));
             }
         }
+
+        [Fact]
+        public void PenderPredaChybuPraceVolajicimu()
+        {
+            Assert.Throws<IOException>(() => Pender.Exec(() => { throw new IOException("Disk je plný."); }, "Komprimuji"));
+            Assert.Empty(Application.OpenForms.OfType<Pending>());
+        }
     }
 }

@@ -112,11 +112,10 @@ namespace CyteRex
             int buttonPosition = this.Left;
             int parentRange = parentTrackBar.GetRange();
 
-            // Maps the pixel position to 0..GetRange(). Example: parent width 220, button width
-            // 20, so range is 200; Left 10 gives 0, and Left 105 with a range of 100 gives
-            // (95/190)*100 = 50. The right limit is parent width - width - 10 = 190, which never
-            // reaches range 200, so the full range value is not reached.
-            int newValue = (int)(((float)(buttonPosition - offset) / (range - offset)) * parentRange);
+            // Maps the pixel position between both margins to 0..GetRange(). Example: parent width
+            // 220, button width 20, so range is 200; Left 10 gives 0, Left 100 with a range of 100
+            // gives (90/180)*100 = 50, and the right limit 190 gives the full range value.
+            int newValue = (int)(((float)(buttonPosition - offset) / (range - 2 * offset)) * parentRange);
 
             // Any control that is not Button1 is treated as the right handle.
             if (parentTrackBar.Button1 == this)
