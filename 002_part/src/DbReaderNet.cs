@@ -90,19 +90,15 @@ class DbReaderNet : IDisposable
 
     private void DTableToString( List<string> outData, ref int nCol)
     {
-        nCol=2;
         int numCol = dtable.Columns.Count;
+        nCol=numCol;
         DataRowCollection dataRows = dtable.Rows;
         int numRows = dataRows.Count;
-        object objReader = dataRows[0][0];
 
-        string str;
-        string data = dtable.Rows[0].ItemArray[0].ToString();
-        outData.Add(data);
-        data = dtable.Rows[1].ItemArray[0].ToString();
-        outData.Add(data);
-        str = dtable.Rows[2].ItemArray[0].ToString();
-        outData.Add(str);
+        // po řádcích: nCol hodnot na každý řádek
+        for (int r = 0; r < numRows; r++)
+            for (int c = 0; c < numCol; c++)
+                outData.Add(dataRows[r][c].ToString());
     }
 
     private int GetSQLDataTable(string selectCommand)
@@ -119,7 +115,7 @@ class DbReaderNet : IDisposable
         catch (Exception exc)
         {
             string nl = "\n\n";
-            System.Windows.Forms.MessageBox.Show("Chyba: " + exc.Message + nl + "SELECT statement: " + selectCommand + nl + "Connection String: " + connection.ConnectionString);
+            System.Windows.Forms.MessageBox.Show("Chyba: " + exc.Message + nl + "SELECT statement: " + selectCommand + nl + "Connection String: " + (connection != null ? connection.ConnectionString : ""));
             res = 1;
         }
         return res;
@@ -141,7 +137,7 @@ class DbReaderNet : IDisposable
             if (disposing)
             {
                 // Dispose managed resources.
-                connection.Close();
+                if (connection != null) connection.Close();
             }
         }
     }

@@ -79,8 +79,9 @@ namespace QuabeNex
         private unsafe void anp()
         {
             // Called only from Dispose(true); there is no finalizer, so an undisposed Bod keeps
-            // its buffer.
+            // its buffer. The pointer is cleared, so a second Dispose frees nothing.
             Module1.free(p);
+            p = null;
         }
 
         /// <summary>
@@ -276,6 +277,7 @@ namespace QuabeNex
         private unsafe void anq()
         {
             Module1.free(p);
+            p = null;
         }
 
         /// <summary>
@@ -466,6 +468,7 @@ namespace QuabeNex
         private unsafe void anr()
         {
             Module1.free(p);
+            p = null;
         }
 
         /// <summary>

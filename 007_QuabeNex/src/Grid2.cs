@@ -160,6 +160,8 @@ namespace QuabeNex
 			public int numY;
 			public double resolution;
 		}
+		// Roh gridu je v EPSG:5514 (východ = -Y, sever = -X), grid v kladném S-JTSK: x je X (NumX
+		// řádků k severu), y je Y (NumY sloupců k východu), proto záměna os, vzdálený okraj a znaménko.
 		private void GeomXminYminFromXYllCorner( double xllcorner, double yllcorner)
 		{
 			double xmin, xmax, ymin, ymax;

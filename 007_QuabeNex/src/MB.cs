@@ -40,9 +40,12 @@ namespace QuabeNex
 
         private void ano()
         {
-            // Frees both record buffers, after which mbread and mbwrit must not be called.
+            // Frees both record buffers, after which mbread and mbwrit must not be called. The
+            // cleared pointers make a second Dispose free nothing.
             Marshal.FreeHGlobal(pntRead);
             Marshal.FreeHGlobal(pntWrit);
+            pntRead = IntPtr.Zero;
+            pntWrit = IntPtr.Zero;
         }
 
         #endregion
@@ -61,9 +64,13 @@ namespace QuabeNex
             // Marshal.SizeOf throws ArgumentException for a type with no marshallable layout,
             // before anything is opened.
             this.recsize = Marshal.SizeOf(typ);
-            this.soubor = Module1.mbopenE((SByte*)Marshal.StringToHGlobalAnsi(_nazev),(UInt32)recsize, (int)mode, (int)lockmode);
+            IntPtr ppName = Marshal.StringToHGlobalAnsi(_nazev);
+            this.soubor = Module1.mbopenE((SByte*)ppName,(UInt32)recsize, (int)mode, (int)lockmode);
+            Marshal.FreeHGlobal(ppName);
 
             IntPtr pntWrit = Marshal.AllocHGlobal(recsize);
+            // vynulovat: první mbwrit (fDeleteOld = true) tak neuvolňuje náhodné ukazatele
+            Marshal.Copy(new byte[recsize], 0, pntWrit, recsize);
             this.pntWrit = pntWrit;
 
             IntPtr pntRead = Marshal.AllocHGlobal(recsize);

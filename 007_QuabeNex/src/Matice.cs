@@ -94,6 +94,7 @@ namespace QuabeNex
         private unsafe void anv()
         {
             Module1.anl(mat);
+            mat = null;
         }
 
         // <summary>Anties the specified a.</summary>
@@ -102,7 +103,7 @@ namespace QuabeNex
         bool a)
         {
             // Frees the element block via Module1.anl; get, set and norm must not be called
-            // afterwards.
+            // afterwards. A second call frees nothing, since anv clears the pointer.
             if (a)
             {
                 anv();

@@ -109,7 +109,8 @@ namespace QuabeNex
             // The What arguments are passed through unchanged as shorts. A zero handle means the
             // open failed.
             _tdmtd = Module1.dmtdiniE(stBuf, (short)lockmode, (short)what, (short)whatRdwr, (short)whatCreate, (short)whatTrunc);
-            if (_tdmtd == 0) throw new System.Exception("Nezdařená inicializace.");
+            System.Runtime.InteropServices.Marshal.FreeHGlobal(ptrSt);
+            if (_tdmtd == 0) { ans(); throw new System.Exception("Nezdařená inicializace."); }
             bod = new Bod(_tdmtd);
             hrana = new Hrana(_tdmtd);
             troj = new Trojuhelnik(_tdmtd);
@@ -129,6 +130,7 @@ namespace QuabeNex
             Module1.free(pttr);
             Module1.free(ptrb);
             Module1.free(ptbp);
+            ptbo = null; pthr = null; pttr = null; ptrb = null; ptbp = null;
         }
 
         /// <summary>Dmtdends this instance.</summary>
@@ -346,12 +348,14 @@ namespace QuabeNex
             s = modelName + ".dmi";
             i = 1;
             bodMax = this.maxbo();
-            // Skips leading deleted points so that the bounds start from a live point. The loop
-            // stops only on a live point, so the model must hold at least one.
+            // Skips leading deleted points so that the bounds start from a live point. Without a
+            // live point (an empty model, or all points deleted) the bounds stay 0.
+            if (bodMax < 1) return;
             this.bod.get(i); ;
             while (bod.typ == TypBodu._ZRUSBO)
             {
                 i = i + 1;
+                if (i > bodMax) return;
                 this.bod.get(i);
             }
             // The first live point seeds all four bounds, so a model with a single live point
@@ -413,6 +417,7 @@ namespace QuabeNex
             }
             file.Close();
             atlas.dmtdend();
+            atlas.Dispose();
         }
 
 
@@ -475,6 +480,7 @@ namespace QuabeNex
                 progres.Clear();
             }
             atlasmodel.dmtdend();
+            atlasmodel.Dispose();
         }
 
         /// <summary>Bods to PBD.</summary>
@@ -503,9 +509,9 @@ namespace QuabeNex
                 double y = (double)mb.mbread((k));
                 int l = i++;
                 double z = (double)mb.mbread((l));
-                int m = i;
-                // The label is the position after the triple. Positions 1, 2, 3 give x, y, z with
-                // label 4, and positions 4, 5, 6 give label 7.
+                // i is already past the triple: positions 1, 2, 3 give point 1, positions 4, 5, 6
+                // give point 2.
+                int m = (i - 1) / 3;
                 file.Write(m + " " + x.ToString("#.000") + " " + y.ToString("#.000") + " " + z.ToString("#.000"));
                 file.WriteLine();
             }

@@ -57,6 +57,27 @@ namespace Tests.CyraDexDmt
             }
         }
 
+        // IDisposable dovoluje druhý Dispose; nativní paměť se podruhé uvolnit nesmí (dvojí free shodí proces).
+        [Fact]
+        public void DruhyDisposeNeuvolniPametZnovu()
+        {
+            using (var t = new TempDir())
+            {
+                var M = Teren(t, Rovina);
+                var mb = new MB(t.File("c.mbo"), Mode._MBF_O_CREATE, LockMode._MBF_LOCK, typeof(int));
+                mb.mbwrit(7, 1);
+                mb.mbend();
+                var P = new Pruchod(M.tdmtd);
+                var R = new Rotace(M.tdmtd, 0, 1, RotaceSmer._ROTKLADNE);
+                M.dmtdend();
+                foreach (IDisposable d in new IDisposable[] { M.bod, M.hrana, M.troj, P, R, mb, M })
+                {
+                    d.Dispose();
+                    d.Dispose();
+                }
+            }
+        }
+
         [Fact]
         public void KrivostRovinyJeNulaAParaboloiduKladna()
         {

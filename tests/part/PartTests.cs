@@ -1,8 +1,10 @@
 extern alias part;
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Xunit;
@@ -48,6 +50,24 @@ namespace Tests.part
             int res = 0;
             Assert.Equal(1, Odpovez(DialogResult.OK, () => res = new part::DbReaderNet("Server;;=x").GetTableRowCount("geobaze")));
             Assert.Equal(-1, res);
+        }
+
+        // Tabulku, kterou by GetDataNet vyplnil ze serveru, dá test přímo do čtečky (SQL Server tu není).
+        [Theory]
+        [InlineData(1)]
+        [InlineData(0)]
+        public void DbReaderNet_GetDataNet_vypise_vsechny_radky_a_sloupce(int radku)
+        {
+            var db = new part::DbReaderNet(NedostupnyServer());
+            var t = new DataTable();
+            t.Columns.Add("cislo"); t.Columns.Add("jmeno"); t.Columns.Add("plocha");
+            for (int i = 1; i <= radku; i++) t.Rows.Add(i.ToString(), "parcela " + i, "12.5");
+            typeof(part::DbReaderNet).GetField("dtable", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(db, t);
+            var vystup = new List<string>();
+            object[] arg = { vystup, 0 };
+            typeof(part::DbReaderNet).GetMethod("DTableToString", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(db, arg);
+            Assert.Equal(3, (int)arg[1]);
+            Assert.Equal(radku == 1 ? new[] { "1", "parcela 1", "12.5" } : new string[0], vystup);
         }
 
         [Fact]

@@ -77,6 +77,7 @@ namespace CyraDex.DMT
 			if (a)
 			{
 				Module1.free(p);
+				p = null;
 			}
 		}
 		public void Dispose()

@@ -93,8 +93,10 @@ namespace CyraDex.DMT
 		}
 
 		protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)] bool a) {
-			if (a)
+			if (a) {
 				ExternalDLL.free(p);
+				p = null;
+			}
 		}
 
 		public void Dispose() {
@@ -179,8 +181,10 @@ namespace CyraDex.DMT
 		}
 		
 		protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)] bool a) {
-			if (a) 
+			if (a) {
 				ExternalDLL.free(p);
+				p = null;
+			}
 		}
 		
 		public void Dispose() {

@@ -28,11 +28,14 @@ namespace CyraDex.DMT
 						IntPtr ppName = Marshal.StringToHGlobalAnsi(_nazev);
             soubor = (int)Module1.mbopenE((sbyte*)ppName.ToPointer(), (uint)recsize,
                 (int)mode, (int)lockmode);
+            Marshal.FreeHGlobal(ppName);
 
             IntPtr ptrRead = Marshal.AllocHGlobal(recsize);
             pntRead =ptrRead;
 
             IntPtr ptrWrit = Marshal.AllocHGlobal(recsize);
+            // vynulovat: první mbwrit (fDeleteOld = true) tak neuvolňuje náhodné ukazatele
+            Marshal.Copy(new byte[recsize], 0, ptrWrit, recsize);
             pntWrit =ptrWrit;
         }
         public int mbposm()
@@ -78,6 +81,8 @@ namespace CyraDex.DMT
             {
                 Marshal.FreeHGlobal(pntRead);
                 Marshal.FreeHGlobal(pntWrit);
+                pntRead = IntPtr.Zero;
+                pntWrit = IntPtr.Zero;
             }
         }
         public void Dispose()

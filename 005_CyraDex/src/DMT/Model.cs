@@ -82,6 +82,7 @@ namespace CyraDex.DMT {
             ExternalDLL.free(pttr);
             ExternalDLL.free(ptrb);
             ExternalDLL.free(ptbp);
+            ptbo = null; pthr = null; pttr = null; ptrb = null; ptbp = null;
         }
         /// <summary>
         /// Vypracování finálních operací nad modelem před jeho zavřením.
@@ -247,9 +248,9 @@ namespace CyraDex.DMT {
                 } while(i != max + 1);
             }
             sw.Close();
-            // Ends the model opened above through its handle; the Model object itself is not
-            // disposed here.
+            // Ends the model opened above through its handle, then frees its record buffers.
             ExternalDLL.dmtdend(td, 0);
+            M.Dispose();
             System.Threading.Thread.CurrentThread.CurrentCulture = origCulture;
         }
         /// <summary>
@@ -298,6 +299,7 @@ namespace CyraDex.DMT {
             if (!(progres is null))
                 progres.Clear();
             ExternalDLL.dmtdend(td, 0);
+            M.Dispose();
             System.Threading.Thread.CurrentThread.CurrentCulture = origCulture;
         }
         /// <summary>

@@ -25,7 +25,8 @@ namespace CyraDex.DMT {
             ptrb = (global::Trb*)ExternalDLL.malloc(16u);
             ptbp = (Prevod*)ExternalDLL.malloc(16u);
             _tdmtd = ExternalDLL.dmtdiniE(stBuf, (short)lockmode, (short)what, (short)whatRdwr, (short)whatCreate, (short)whatTrunc);
-            if (_tdmtd == 0) throw new System.Exception("Nezdařená inicializace.");
+            System.Runtime.InteropServices.Marshal.FreeHGlobal(ptrSt);
+            if (_tdmtd == 0) { xs(); throw new System.Exception("Nezdařená inicializace."); }
             bod = new Bod(_tdmtd);
             hrana = new Hrana(_tdmtd);
             troj = new Trojuhelnik(_tdmtd);
@@ -45,10 +46,13 @@ namespace CyraDex.DMT {
             extremy = new ap();
             i = 1;
             bodMax = this.maxbo();
+            // Bez živého bodu (prázdný model, nebo jsou všechny body zrušené) zůstanou extrémy nulové.
+            if (bodMax < 1) return;
             this.bod.get(i);
             while (bod.typ == TypBodu._ZRUSBO)
             {
                 i = i + 1;
+                if (i > bodMax) return;
                 this.bod.get(i);
             }
             extremy.xmin = bod.x;

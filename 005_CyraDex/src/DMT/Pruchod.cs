@@ -140,8 +140,10 @@ namespace  CyraDex.DMT
 		}
 
 		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool a) {
-			if (a) 
+			if (a) {
 				ExternalDLL.delete(pr);
+				pr = null;
+			}
 		}
 
 		public void Dispose() {

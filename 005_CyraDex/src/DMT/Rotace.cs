@@ -105,6 +105,7 @@ namespace CyraDex.DMT
 			if(a)
 			{
 				Module1.delete(rot);
+				rot = null;
 			}
 		}
 		

@@ -44,6 +44,7 @@ namespace CyraDex.Lib
                     key.StartInfo.Arguments = "/r /m " + Quote(newModelName) + " " + Quote(pbdFile);
                     key.Start();
                     key.WaitForExit();
+                    key.Dispose();
                 }
             }
             catch (Exception e)
@@ -86,6 +87,7 @@ namespace CyraDex.Lib
                 key.StartInfo.Arguments = "/gentol /r /sn /cn /ini " + Quote(ini) + " " + Quote(modelName);
                 key.Start();
                 key.WaitForExit();
+                key.Dispose();
 
             }
             catch (Exception e)
@@ -115,6 +117,7 @@ namespace CyraDex.Lib
                         + blank + Quote(srcModelName) + blank + Quote(dstModelName);
                     key.Start();
                     key.WaitForExit();
+                    key.Dispose();
                 }
                 else
                     throw new Exception("ZU1.ini neexistuje.");

@@ -26,10 +26,12 @@ namespace CyraDex.Lib
             IntPtr ppName = Marshal.StringToHGlobalAnsi(fname);
             IntPtr ppSektName = Marshal.StringToHGlobalAnsi(sektName);
             IntPtr ppItem = Marshal.StringToHGlobalAnsi(item);
-            return Module1.ReadFromIniBool((sbyte*)ppName.ToPointer(),
+            bool res = Module1.ReadFromIniBool((sbyte*)ppName.ToPointer(),
                 (sbyte*)ppSektName.ToPointer(),
                 (sbyte*)ppItem.ToPointer(),
                 defVal, writeDefault);
+            Marshal.FreeHGlobal(ppName); Marshal.FreeHGlobal(ppSektName); Marshal.FreeHGlobal(ppItem);
+            return res;
         }
         /// <summary>
         /// int.Parse throws on a missing or non-numeric value, because no default applies here.
@@ -46,10 +48,12 @@ namespace CyraDex.Lib
             IntPtr ppName = Marshal.StringToHGlobalAnsi(fname);
             IntPtr ppSektName = Marshal.StringToHGlobalAnsi(sektName);
             IntPtr ppItem = Marshal.StringToHGlobalAnsi(item);
-            return (int)Module1.ReadFromIniNum((sbyte*)ppName.ToPointer(),
+            int res = (int)Module1.ReadFromIniNum((sbyte*)ppName.ToPointer(),
                 (sbyte*)ppSektName.ToPointer(),
                 (sbyte*)ppItem.ToPointer(),
                 defVal, writeDefault);
+            Marshal.FreeHGlobal(ppName); Marshal.FreeHGlobal(ppSektName); Marshal.FreeHGlobal(ppItem);
+            return res;
         }
         /// <summary>
         /// Parses with the culture fallback of Tool.InvariantParse, which yields 0 when nothing
@@ -76,10 +80,12 @@ namespace CyraDex.Lib
             IntPtr ppName = Marshal.StringToHGlobalAnsi(fname);
             IntPtr ppSektName = Marshal.StringToHGlobalAnsi(sektName);
             IntPtr ppItem = Marshal.StringToHGlobalAnsi(item);
-            return Module1.ReadFromIniNum((sbyte*)ppName.ToPointer(),
+            double res = Module1.ReadFromIniNum((sbyte*)ppName.ToPointer(),
                 (sbyte*)ppSektName.ToPointer(),
                 (sbyte*)ppItem.ToPointer(),
                 defVal, writeDefault);
+            Marshal.FreeHGlobal(ppName); Marshal.FreeHGlobal(ppSektName); Marshal.FreeHGlobal(ppItem);
+            return res;
         }
         /**
          * Zápis do souboru INI.
@@ -97,11 +103,13 @@ namespace CyraDex.Lib
 
             // WritePrivateProfileStringA takes section, key, value and file in that order. The
             // file name goes last, unlike in this wrapper's parameters.
-            return Module1.WritePrivateProfileStringA(
+            int res = Module1.WritePrivateProfileStringA(
                 (sbyte*)ppSektName.ToPointer(),
                 (sbyte*)ppItem.ToPointer(),
                 (sbyte*)ppValue.ToPointer(),
                 (sbyte*)ppName.ToPointer());
+            Marshal.FreeHGlobal(ppName); Marshal.FreeHGlobal(ppSektName); Marshal.FreeHGlobal(ppItem); Marshal.FreeHGlobal(ppValue);
+            return res;
         }
         public static unsafe int WriteToIniBool(string fname, string sektName, string item, bool value)
         {
@@ -110,20 +118,24 @@ namespace CyraDex.Lib
             IntPtr ppItem = Marshal.StringToHGlobalAnsi(item);
             // The native writer receives the bool as 0 or 1.
             int val = value == false ? 0 : 1;
-            return Module1.WriteToIniBool((sbyte*)ppName.ToPointer(),
+            int res = Module1.WriteToIniBool((sbyte*)ppName.ToPointer(),
                 (sbyte*)ppSektName.ToPointer(),
                 (sbyte*)ppItem.ToPointer(),
                 val);
+            Marshal.FreeHGlobal(ppName); Marshal.FreeHGlobal(ppSektName); Marshal.FreeHGlobal(ppItem);
+            return res;
         }
         public static unsafe int WriteToIniInt(string fname, string sektName, string item, int value)
         {
             IntPtr ppName = Marshal.StringToHGlobalAnsi(fname);
             IntPtr ppSektName = Marshal.StringToHGlobalAnsi(sektName);
             IntPtr ppItem = Marshal.StringToHGlobalAnsi(item);
-            return Module1.WriteToIniInt((sbyte*)ppName.ToPointer(),
+            int res = Module1.WriteToIniInt((sbyte*)ppName.ToPointer(),
                 (sbyte*)ppSektName.ToPointer(),
                 (sbyte*)ppItem.ToPointer(),
                 value);
+            Marshal.FreeHGlobal(ppName); Marshal.FreeHGlobal(ppSektName); Marshal.FreeHGlobal(ppItem);
+            return res;
         }
         /// <summary>
         /// deci is passed through as the number of decimals for the native writer.
@@ -133,11 +145,13 @@ namespace CyraDex.Lib
             IntPtr ppName = Marshal.StringToHGlobalAnsi(fname);
             IntPtr ppSektName = Marshal.StringToHGlobalAnsi(sektName);
             IntPtr ppItem = Marshal.StringToHGlobalAnsi(item);
-            return Module1.WriteToIniReal((sbyte*)ppName.ToPointer(),
+            int res = Module1.WriteToIniReal((sbyte*)ppName.ToPointer(),
                 (sbyte*)ppSektName.ToPointer(),
                 (sbyte*)ppItem.ToPointer(),
                 value,
                 deci);
+            Marshal.FreeHGlobal(ppName); Marshal.FreeHGlobal(ppSektName); Marshal.FreeHGlobal(ppItem);
+            return res;
         }
 
 
@@ -147,18 +161,22 @@ namespace CyraDex.Lib
             IntPtr ppSektName = Marshal.StringToHGlobalAnsi(sektName);
             IntPtr ppItemName = Marshal.StringToHGlobalAnsi(itemName);
             // A null value makes WritePrivateProfileString delete the key from the section.
-            return Module1.WritePrivateProfileStringA(
+            int res = Module1.WritePrivateProfileStringA(
                 (sbyte*)ppSektName.ToPointer(),
                 (sbyte*)ppItemName.ToPointer(),
                 null,
                 (sbyte*)ppName.ToPointer());
+            Marshal.FreeHGlobal(ppName); Marshal.FreeHGlobal(ppSektName); Marshal.FreeHGlobal(ppItemName);
+            return res;
         }
         public static unsafe int DeleteSectFromIni(string fname, string sektName)
         {
             IntPtr ppName = Marshal.StringToHGlobalAnsi(fname);
             IntPtr ppSektName = Marshal.StringToHGlobalAnsi(sektName);
             // A null key and a null value make WritePrivateProfileString delete the whole section.
-            return Module1.WritePrivateProfileStringA((sbyte*)ppSektName.ToPointer(), null, null, (sbyte*)ppName.ToPointer());
+            int res = Module1.WritePrivateProfileStringA((sbyte*)ppSektName.ToPointer(), null, null, (sbyte*)ppName.ToPointer());
+            Marshal.FreeHGlobal(ppName); Marshal.FreeHGlobal(ppSektName);
+            return res;
         }
         /// <summary>
         /// Passes both file and section pairs to the native copy. clear is forwarded unchanged.
@@ -169,11 +187,13 @@ namespace CyraDex.Lib
             IntPtr ppName2 = Marshal.StringToHGlobalAnsi(fname2);
             IntPtr ppSektName1 = Marshal.StringToHGlobalAnsi(sektName1);
             IntPtr ppSektName2 = Marshal.StringToHGlobalAnsi(sektName2);
-            return Module1.CopySectIni((sbyte*)ppName1.ToPointer(),
+            int res = Module1.CopySectIni((sbyte*)ppName1.ToPointer(),
                 (sbyte*)ppSektName1.ToPointer(),
                 (sbyte*)ppName2.ToPointer(),
                 (sbyte*)ppSektName2.ToPointer(),
                 clear);
+            Marshal.FreeHGlobal(ppName1); Marshal.FreeHGlobal(ppName2); Marshal.FreeHGlobal(ppSektName1); Marshal.FreeHGlobal(ppSektName2);
+            return res;
         }
     }
 }

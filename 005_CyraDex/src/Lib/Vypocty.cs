@@ -23,7 +23,8 @@ namespace CyraDex.Lib
             double dc = Math.Sqrt(a2 * a2 + a1 * a1 + a3 * a3);
             vc = o2 * a2 + o1 * a1 + o3 * a3;
             c = vc / dc / (Math.Sqrt(o2 * o2 + o1 * o1 + o3 * o3));
-            return Math.Acos(c);
+            // zaokrouhlení u téměř kolineárních bodů může dát kosinus těsně za ±1
+            return Math.Acos(Math.Max(-1.0, Math.Min(1.0, c)));
 
         }
         /// <summary>
