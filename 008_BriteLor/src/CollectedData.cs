@@ -54,7 +54,7 @@ namespace BriteLor
 
                 for (int i = 0; i < context.Count; i++)
                 {
-                    sb.AppendFormat("\"{0}\"", context[i]);
+                    sb.AppendFormat("\"{0}\"", Geminiclient.JsonText(context[i]));
 
                     // Add comma if it's not the last element
                     if (i < context.Count - 1)

@@ -30,7 +30,9 @@ namespace BriteLor
             {
                 json.Append(CollectedData.SerializeToJson(collect));
             });
-            json[json.Length - 1] = ' ';
+            // čárka za posledním záznamem; bez záznamů zůstane "["
+            if (this.Count > 0)
+                json[json.Length - 1] = ' ';
             json.Append("]");
             return json.ToString();
         }

@@ -70,9 +70,9 @@ namespace BriteLor
         {
             kucod = GetKuCode( OKKuCodeName);
             List<string> stavy = GetStavy(FormatTypes.vfk);
-            // Uses the last snapshot in page order. An empty list, for example after a network
-            // failure, makes Last() throw.
-            url = Sluzba()+FormatTypes.vfk+ @"/stavy/"+stavy.Last()+@"/"+ kucod + @".zip";
+            // Poslední stav v pořadí stránky. Bez stavů (např. po chybě sítě) je stav prázdný
+            // a chybu ohlásí až DownloadKu.
+            url = Sluzba()+FormatTypes.vfk+ @"/stavy/"+stavy.LastOrDefault()+@"/"+ kucod + @".zip";
         }
 
         private void SetShpUrl(string OkKuCodeName)

@@ -35,6 +35,9 @@ namespace BriteLor
                 this.sekce = sekce;
                 clientFile = clientIniFile;
                 client = new WebClient();
+                // události klienta se předávají jednou, ne při každém Download
+                client.DownloadProgressChanged += (sender, e) => DownloadProgressChanged?.Invoke(sender, e);
+                client.DownloadFileCompleted += OnDownloadCompleted;
                
                 
                 // The key names pass through Tools.Coding with true and the stored values are read
@@ -115,14 +118,6 @@ namespace BriteLor
             try
             {
                 _fileName = fileName;
-                // This adds the event's current delegate list. Handlers subscribed to
-                // DownloadProgressChanged after Download is called are not forwarded.
-                client.DownloadProgressChanged += DownloadProgressChanged;
-                client.DownloadFileCompleted += (sender, e) =>
-                {
-                    // The completion is relayed with this object as the sender.
-                    OnDownloadCompleted(sender, e);
-                };
                 client.DownloadFileAsync(new Uri(url), fileName);
             }
             catch (Exception ex)

@@ -206,6 +206,9 @@ namespace BriteLor
         public void Dispose()
         {
             SendData();
+            client.Dispose();
+            // data jsou odeslána, finalizátor už nic neposílá
+            GC.SuppressFinalize(this);
         }
     }
 }

@@ -76,10 +76,10 @@ namespace BriteLor
         public static void AddColumn2Sqlite(string database, string table_name, string column_name, string column_type)
         {
             ProcessStartInfo start = new ProcessStartInfo();
-            string appPath = Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath);
+            string appPath = AppDomain.CurrentDomain.BaseDirectory;
             start.FileName = appPath + "/Python/Python38/python.exe";
-            // The script is taken from a fixed drive path, not from the application folder.
-            start.Arguments = "\"d:/AtlasPython/addcolumn.py\"  " + QuoteArgument(database) + "  " + QuoteArgument(table_name) + " " + QuoteArgument(column_name) + " " + QuoteArgument(column_type);
+            // Skript leží v lokální složce DMRCuzk jako ostatní skripty dat (vocativ.py, getKU.py).
+            start.Arguments = QuoteArgument(DmtPath.GetLocalDmtPath("DMRCuzk\\addcolumn.py")) + "  " + QuoteArgument(database) + "  " + QuoteArgument(table_name) + " " + QuoteArgument(column_name) + " " + QuoteArgument(column_type);
             start.UseShellExecute = false;
             start.CreateNoWindow = true;
             start.RedirectStandardOutput = true;
@@ -95,11 +95,10 @@ namespace BriteLor
         public static string Vocativ(string jmeno)
         {
             ProcessStartInfo start = new ProcessStartInfo();
-            string appPath = Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath);
+            string appPath = AppDomain.CurrentDomain.BaseDirectory;
             start.FileName = appPath + "/Python/Python38/python.exe";
-            // The script path and the name go in unquoted, so a name with spaces reaches the
-            // script as several arguments.
-            start.Arguments = DmtPath.GetLocalDmtPath("DMRCuzk\\vocativ.py") + " " + jmeno;
+            // Cesta ke skriptu i jméno jdou v uvozovkách, jméno s mezerou je jeden argument.
+            start.Arguments = QuoteArgument(DmtPath.GetLocalDmtPath("DMRCuzk\\vocativ.py")) + " " + QuoteArgument(jmeno);
             start.UseShellExecute = false;
             start.CreateNoWindow = true;
             start.RedirectStandardOutput = true;
@@ -118,9 +117,9 @@ namespace BriteLor
         public static void DeleteColumnFromSqlite(string database, string table_name, string column_name)
         {
             ProcessStartInfo start = new ProcessStartInfo();
-            string appPath = Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath);
+            string appPath = AppDomain.CurrentDomain.BaseDirectory;
             start.FileName = appPath + "/Python/Python38/python.exe";
-            start.Arguments = "\"d:/AtlasPython/deletecolumn.py\"  " + QuoteArgument(database) + "  " + QuoteArgument(table_name) + " " + QuoteArgument(column_name) + " ";
+            start.Arguments = QuoteArgument(DmtPath.GetLocalDmtPath("DMRCuzk\\deletecolumn.py")) + "  " + QuoteArgument(database) + "  " + QuoteArgument(table_name) + " " + QuoteArgument(column_name) + " ";
             start.UseShellExecute = false;
             start.CreateNoWindow = true;
             start.RedirectStandardOutput = true;
@@ -143,10 +142,10 @@ namespace BriteLor
             string gpkgPath = DmtPath.GetLocalDmtPath("DMRCuzk\\mapovelisty.gpkg");
             string pythonPath = DmtPath.GetLocalDmtPath("DMRCuzk\\getKU.py");
             ProcessStartInfo start = new ProcessStartInfo();
-            string appPath = Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath);
+            string appPath = AppDomain.CurrentDomain.BaseDirectory;
             start.FileName = appPath + "/Python/Python38/python.exe";
-            // Paths go in unquoted, so a path containing spaces splits into several arguments.
-            start.Arguments = pythonPath + " " + gpkgPath + " " + _x + " " + _y;
+            // Cesty jdou v uvozovkách, cesta s mezerou je jeden argument.
+            start.Arguments = QuoteArgument(pythonPath) + " " + QuoteArgument(gpkgPath) + " " + _x + " " + _y;
             start.UseShellExecute = false;
             start.CreateNoWindow = true;
             start.RedirectStandardOutput = true;
@@ -165,9 +164,9 @@ namespace BriteLor
             string gpkgPath = DmtPath.GetLocalDmtPath("DMRCuzk\\mapovelisty.gpkg");
             string pythonPath = DmtPath.GetLocalDmtPath("DMRCuzk\\getKU.py");
             ProcessStartInfo start = new ProcessStartInfo();
-            string appPath = Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath);
+            string appPath = AppDomain.CurrentDomain.BaseDirectory;
             start.FileName = appPath + "/Python/Python38/python.exe";
-            start.Arguments = pythonPath + " " + gpkgPath + " " + polPath;
+            start.Arguments = QuoteArgument(pythonPath) + " " + QuoteArgument(gpkgPath) + " " + QuoteArgument(polPath);
             start.UseShellExecute = false;
             start.CreateNoWindow = true;
             start.RedirectStandardOutput = true;

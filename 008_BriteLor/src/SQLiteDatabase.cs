@@ -33,11 +33,11 @@ namespace BriteLor
             DataTable dt = new DataTable();
             try
             {
-                SQLiteConnection cnn = new SQLiteConnection(dbConnection);
+                using SQLiteConnection cnn = new SQLiteConnection(dbConnection);
                 cnn.Open();
-                SQLiteCommand mycommand = new SQLiteCommand(cnn);
+                using SQLiteCommand mycommand = new SQLiteCommand(cnn);
                 mycommand.CommandText = sql;
-                SQLiteDataReader reader = mycommand.ExecuteReader();
+                using SQLiteDataReader reader = mycommand.ExecuteReader();
                 dt.Load(reader);
                 reader.Close();
                 cnn.Close();
@@ -51,9 +51,9 @@ namespace BriteLor
 
         public int ExecuteNonQuery(string sql)
         {
-            SQLiteConnection cnn = new SQLiteConnection(dbConnection);
+            using SQLiteConnection cnn = new SQLiteConnection(dbConnection);
             cnn.Open();
-            SQLiteCommand mycommand = new SQLiteCommand(cnn);
+            using SQLiteCommand mycommand = new SQLiteCommand(cnn);
             mycommand.CommandText = sql;
             int rowsUpdated = mycommand.ExecuteNonQuery();
             cnn.Close();
@@ -62,9 +62,9 @@ namespace BriteLor
 
         public String ExecuteScalar(String sql)
         {
-            SQLiteConnection cnn = new SQLiteConnection(dbConnection);
+            using SQLiteConnection cnn = new SQLiteConnection(dbConnection);
             cnn.Open();
-            SQLiteCommand mycommand = new SQLiteCommand(cnn);
+            using SQLiteCommand mycommand = new SQLiteCommand(cnn);
             mycommand.CommandText = sql;
             object value = mycommand.ExecuteScalar();
             cnn.Close();

@@ -36,9 +36,10 @@ namespace BriteLor
                 string[] fields = new string[dataTable.Columns.Count];
                 for (int i = 0; i < dataTable.Columns.Count; i++)
                 {
-                    // Values are joined with commas as they are, so a value holding a comma, quote
-                    // or newline shifts the columns of that row.
+                    // Hodnota s čárkou, uvozovkou nebo koncem řádku jde do uvozovek (uvozovka zdvojená).
                     fields[i] = row[i].ToString();
+                    if (fields[i].IndexOfAny(new[] { ',', '"', '\r', '\n' }) >= 0)
+                        fields[i] = "\"" + fields[i].Replace("\"", "\"\"") + "\"";
                 }
                 sb.AppendLine(string.Join(",", fields));
             }

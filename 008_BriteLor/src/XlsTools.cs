@@ -130,6 +130,7 @@ namespace BriteLor
             // current.
             pck.Workbook.Calculate();
             pck.Save();
+            pck.Dispose();
         }
     }
 

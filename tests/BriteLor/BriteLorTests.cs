@@ -132,5 +132,19 @@ namespace Tests.BriteLor
             f.IsMandatory = false;
             Assert.True(f.Proceed());
         }
+
+        [Fact]
+        public void CsvHodnotySCarkouUvozovkouARadkem()
+        {
+            using (var t = new TempDir())
+            {
+                var dt = new System.Data.DataTable();
+                dt.Columns.Add("nazev");
+                dt.Columns.Add("pozn");
+                dt.Rows.Add("Dolní, Horní", "řekl \"ano\"\ndruhý");
+                Utils.ExportDataTableToCsv(dt, t.File("a.csv"));
+                Assert.Equal("nazev,pozn\r\n\"Dolní, Horní\",\"řekl \"\"ano\"\"\ndruhý\"\r\n".Replace("\r\n", System.Environment.NewLine), File.ReadAllText(t.File("a.csv")));
+            }
+        }
     }
 }

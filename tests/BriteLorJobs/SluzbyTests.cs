@@ -143,5 +143,34 @@ namespace Tests.BriteLorJobs
                 Assert.False(dl.IsBusy);
             }
         }
+
+        [Fact]
+        public void ZaznamyAiJsonPrazdneISeznamem()
+        {
+            // bez dotazu prázdné pole; prvek seznamu s uvozovkou a zpětným lomítkem zůstane řetězcem JSON
+            Assert.Empty((object[])new JavaScriptSerializer().DeserializeObject(new DataCollector().GetJson()));
+            string json = CollectedData.SerializeToJson(new { context = new List<string> { "řekl \"ano\"", "C:\\data" } }).TrimEnd(',');
+            var z = (Dictionary<string, object>)new JavaScriptSerializer().DeserializeObject(json);
+            Assert.Equal(new object[] { "řekl \"ano\"", "C:\\data" }, (object[])z["context"]);
+        }
+
+        [Fact]
+        public void StahovaniSmazOpakovaneHlasiKonecJednou()
+        {
+            int konce = 0;
+            using (var t = new TempDir())
+            using (var s = new Server(r => Encoding.UTF8.GetBytes("obsah")))
+            {
+                var dl = new DownloaderSmaz(s.Url, t.File("klient.ini"), "Sluzba");
+                dl.DownloadFileCompleted += (o, e) => Interlocked.Increment(ref konce);
+                dl.Download(s.Url + "a.xml", t.File("a.xml"));
+                Dialogy.Cekej(() => konce > 0 && !dl.IsBusy);
+                dl.Download(s.Url + "b.xml", t.File("b.xml"));
+                Dialogy.Cekej(() => konce > 1 && !dl.IsBusy);
+                Thread.Sleep(300);
+                Assert.Equal(2, konce);
+                Assert.Equal("obsah", File.ReadAllText(t.File("b.xml")));
+            }
+        }
     }
 }

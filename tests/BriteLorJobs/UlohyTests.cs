@@ -103,5 +103,28 @@ namespace Tests.BriteLorJobs
                 Assert.Equal(xls + "\n", File.ReadAllText(zaznam));
             }
         }
+
+        [Fact]
+        public void PythonSkriptyDostanouCestyAJmenoSMezerouCele()
+        {
+            using (var t = new TempDir())
+            {
+                // lokální složka s mezerou; náhrady skriptů v DMRCuzk vypíšou své argumenty
+                Environment.SetEnvironmentVariable("DMT_LOCAL", t.File("data dmt"));
+                Directory.CreateDirectory(t.File("data dmt/DMRCuzk"));
+                File.WriteAllText(t.File("data dmt/DMRCuzk/vocativ.py"), "import sys\nprint('|'.join(sys.argv[1:]))\n");
+                File.WriteAllText(t.File("data dmt/DMRCuzk/getKU.py"), "import sys\nprint('!'.join(sys.argv[1:]), end='')\n");
+                foreach (string s in new[] { "addcolumn", "deletecolumn" })
+                    File.WriteAllText(t.File("data dmt/DMRCuzk/" + s + ".py"), "import sys\nopen(sys.argv[1] + '." + s + "', 'w').write('|'.join(sys.argv[2:]))\n");
+                string pol = t.File("data dmt/ku pol.shp"), db = t.File("data dmt/a.sqlite");
+
+                Assert.Equal("Jan Novák", PythonRunner.Vocativ("Jan Novák"));
+                Assert.Equal(new[] { t.File("data dmt/DMRCuzk/mapovelisty.gpkg"), pol }, PythonRunner.GetKuByPol(pol));
+                PythonRunner.AddColumn2Sqlite(db, "parcely", "nazev ku", "TEXT");
+                PythonRunner.DeleteColumnFromSqlite(db, "parcely", "nazev ku");
+                Assert.Equal("parcely|nazev ku|TEXT", File.ReadAllText(db + ".addcolumn"));
+                Assert.Equal("parcely|nazev ku", File.ReadAllText(db + ".deletecolumn"));
+            }
+        }
     }
 }
