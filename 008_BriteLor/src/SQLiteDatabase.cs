@@ -31,13 +31,13 @@ namespace BriteLor
         public DataTable GetDataTable(string sql)
         {
             DataTable dt = new DataTable();
-            SQLiteConnection cnn = new SQLiteConnection(dbConnection);
             try
             {
+                using SQLiteConnection cnn = new SQLiteConnection(dbConnection);
                 cnn.Open();
-                SQLiteCommand mycommand = new SQLiteCommand(cnn);
+                using SQLiteCommand mycommand = new SQLiteCommand(cnn);
                 mycommand.CommandText = sql;
-                SQLiteDataReader reader = mycommand.ExecuteReader();
+                using SQLiteDataReader reader = mycommand.ExecuteReader();
                 dt.Load(reader);
                 reader.Close();
                 cnn.Close();
@@ -46,47 +46,28 @@ namespace BriteLor
             {
                 throw;
             }
-            finally
-            {
-                cnn.Close();
-            }
             return dt;
         }
 
         public int ExecuteNonQuery(string sql)
         {
-            SQLiteConnection cnn = new SQLiteConnection(dbConnection);
+            using SQLiteConnection cnn = new SQLiteConnection(dbConnection);
             cnn.Open();
-            try
-            {
-                SQLiteCommand mycommand = new SQLiteCommand(cnn);
-                mycommand.CommandText = sql;
-                int rowsUpdated = mycommand.ExecuteNonQuery();
-                cnn.Close();
-                return rowsUpdated;
-            }
-            finally
-            {
-                cnn.Close();
-            }
+            using SQLiteCommand mycommand = new SQLiteCommand(cnn);
+            mycommand.CommandText = sql;
+            int rowsUpdated = mycommand.ExecuteNonQuery();
+            cnn.Close();
+            return rowsUpdated;
         }
 
         public String ExecuteScalar(String sql)
         {
-            SQLiteConnection cnn = new SQLiteConnection(dbConnection);
+            using SQLiteConnection cnn = new SQLiteConnection(dbConnection);
             cnn.Open();
-            object value;
-            try
-            {
-                SQLiteCommand mycommand = new SQLiteCommand(cnn);
-                mycommand.CommandText = sql;
-                value = mycommand.ExecuteScalar();
-                cnn.Close();
-            }
-            finally
-            {
-                cnn.Close();
-            }
+            using SQLiteCommand mycommand = new SQLiteCommand(cnn);
+            mycommand.CommandText = sql;
+            object value = mycommand.ExecuteScalar();
+            cnn.Close();
             if (value != null)
             {
                 return value.ToString();
