@@ -176,11 +176,10 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool ffm(sbyte* FileNameNew, sbyte* FileNameOld)
     {
+        CultureInfo currentCulture = Thread.CurrentThread.CurrentCulture;
         try
         {
-            CultureInfo currentCulture = Thread.CurrentThread.CurrentCulture;
-            // en-US is set for the file work and switched back afterwards. The switch back happens
-            // only when nothing throws.
+            // en-US is set for the file work and switched back afterwards, after an error too.
             Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
             string newFile = new string(FileNameNew);
             string oldFile = new string(FileNameOld);
@@ -195,6 +194,7 @@ internal partial class Module1
         }
         catch (Exception ex)
         {
+            Thread.CurrentThread.CurrentCulture = currentCulture;
             MessageBox.Show(ex.Message + "\n\n" + ex.StackTrace);
             return false;
         }
@@ -202,9 +202,9 @@ internal partial class Module1
 
     internal static unsafe void ffn(sbyte* xlsName)
     {
+        CultureInfo currentCulture = Thread.CurrentThread.CurrentCulture;
         try
         {
-            CultureInfo currentCulture = Thread.CurrentThread.CurrentCulture;
             // Runs the spreadsheet call under en-US so number and date formats do not follow the
             // user's locale.
             Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
@@ -213,6 +213,7 @@ internal partial class Module1
         }
         catch (Exception ex)
         {
+            Thread.CurrentThread.CurrentCulture = currentCulture;
             MessageBox.Show(ex.Message + "\n\n" + ex.StackTrace);
         }
     }
@@ -229,9 +230,9 @@ internal partial class Module1
 
     internal static unsafe void ffp(sbyte* xlsName, sbyte* newSheet, sbyte* templateSheet)
     {
+        CultureInfo currentCulture = Thread.CurrentThread.CurrentCulture;
         try
         {
-            CultureInfo currentCulture = Thread.CurrentThread.CurrentCulture;
             // Runs the sheet copy under en-US, with the same culture switch and restore as the
             // other spreadsheet calls.
             Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
@@ -243,6 +244,7 @@ internal partial class Module1
         }
         catch (Exception ex)
         {
+            Thread.CurrentThread.CurrentCulture = currentCulture;
             MessageBox.Show(ex.Message + "\n\n" + ex.StackTrace);
         }
     }

@@ -206,11 +206,11 @@ internal partial class Module1
     /// <summary>
     /// Adds two ints and writes the sum only when it fits. It returns 0 on success and a nonzero
     /// error code otherwise, and the result is left untouched on failure. Example: int.MaxValue - 1
-    /// plus 2 fails.
+    /// plus 2 fails, and so does int.MinValue + 1 plus -2; the limit is taken on tRight's side.
     /// </summary>
     internal static unsafe int TryAddInts(int* ptResult, int tLeft, int tRight)
     {
-        if (int.MaxValue - tLeft < tRight)
+        if (tRight > 0 ? tLeft > int.MaxValue - tRight : tLeft < int.MinValue - tRight)
         {
             return -2147024362;
         }

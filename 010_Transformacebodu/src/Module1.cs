@@ -367,8 +367,9 @@ internal partial class Module1
     // truncation. Example: d = 2.996, dec = 2 gives 0.996 * 100 + 0.5 = 100.1.
     double fraction = Math.Abs(d - whole) * scaleValue + 0.5;
     // Rounding the fraction can reach a full unit, as 100.1 >= 100 above; the unit is carried into
-    // the whole part, giving 3 and a fraction of 0, so 3.00.
-    if (fraction >= scaleValue)
+    // the whole part, giving 3 and a fraction of 0, so 3.00. With no decimals the whole part is
+    // already rounded, so nothing is carried (2.5 stays 3).
+    if (dec != 0 && fraction >= scaleValue)
     {
       fraction -= scaleValue;
       whole += negative ? -1 : 1;
@@ -446,7 +447,7 @@ internal partial class Module1
 
     double scaleValue = scale;
     double fraction = Math.Abs(d - whole) * scaleValue + 0.5;
-    if (fraction >= scaleValue)
+    if (dec != 0 && fraction >= scaleValue)
     {
       fraction -= scaleValue;
       int carry = negative ? -1 : 1;
@@ -780,13 +781,13 @@ internal partial class Module1
 
   /// <summary>
   /// Adds two ints and reports overflow through atv with an error code instead of wrapping; the
-  /// result is 0 in that case. The check assumes tLeft is not negative, since int.MaxValue - tLeft
-  /// overflows otherwise.
+  /// result is 0 in that case. The limit is taken on tRight's side, so neither subtraction can
+  /// wrap, and sums below int.MinValue are caught too.
   /// </summary>
   internal static int CheckedAddInt(int tLeft, int tRight)
   {
     int result;
-    if (int.MaxValue - tLeft >= tRight)
+    if (tRight > 0 ? tLeft <= int.MaxValue - tRight : tLeft >= int.MinValue - tRight)
     {
       result = tLeft + tRight;
     }

@@ -86,7 +86,8 @@ internal partial class Module1
 	{
 		int num = *(int*)_Right;
 		*(int*)a = num;
-		ReleaseLocaleFacet((std.locale.facet*)num);
+		// The copy shares the facet, so its reference count (_Refs, right after the vtable) is raised.
+		InterlockedIncrement((int*)(num + 4));
 		return a;
 	}
 
@@ -835,7 +836,7 @@ internal partial class Module1
 			}
 			num = (int)(ptr - pszSrc);
 		}
-		AppendChars(a, pszSrc, num);
+		SetStringFromChars(a, pszSrc, num);
 	}
 
 	internal unsafe static sbyte* PrepareStringForWrite(CStringSlot* a)

@@ -93,7 +93,7 @@ namespace WmsTree2
                         string iniName = wmsDownL.GetCapabilitiesIniName(activeServer);
                         FileInfo fi = new FileInfo(fileName);
                         TimeSpan ts = DateTime.Now.Subtract(fi.LastAccessTime);
-                        if (ts.Minutes >= 3)
+                        if (ts.TotalMinutes >= 3)
                         {
                             File.Delete(fileName);
                         }
@@ -942,14 +942,14 @@ namespace WmsTree2
                             if (rootNode.InnerText.Equals(srsCombo.Text, StringComparison.InvariantCultureIgnoreCase))
                             {
                                 XmlNode lc = rootNode.ParentNode.SelectSingleNode("./ows:BoundingBox/ows:LowerCorner", ns);
-                                string[] lcs = lc.InnerText.SplitEmpty();
+                                string[] lcs = lc != null ? lc.InnerText.SplitEmpty() : new string[0];
                                 if (lc != null && lcs.Length == 2)
                                 {
                                     minx = lcs[0].ToDouble().ToStringEn();
                                     miny = lcs[1].ToDouble().ToStringEn();
                                 }
                                 XmlNode uc = rootNode.ParentNode.SelectSingleNode("./ows:BoundingBox/ows:UpperCorner", ns);
-                                string[] ucs = uc.InnerText.SplitEmpty();
+                                string[] ucs = uc != null ? uc.InnerText.SplitEmpty() : new string[0];
                                 if (uc != null && ucs.Length == 2)
                                 {
                                     maxx = ucs[0].ToDouble().ToStringEn();
@@ -1418,7 +1418,7 @@ namespace WmsTree2
                 Ini.ReadFromIni(clientFile, "Settings", "ActiveServer", ref activeServer);
                 if (String.Compare(activeServer, s) == 0)
                 {
-                    Ini.DeleteFromIni(clientFile, "ActiverServer", s);
+                    Ini.DeleteFromIni(clientFile, "Settings", "ActiveServer");
                 }
                 Ini.DeleteFromIni(clientFile, "SRVList", s);
 
@@ -1428,11 +1428,11 @@ namespace WmsTree2
 
                 // Nakonec vymazat všechny sekce spojené se službou podle jména SEKCE\jmeno
                 string subSect = @"SRV\" + s;
-                // Removes every section whose name contains "SRV\" plus the server name, which
-                // covers the server section and its LAYERS, TREEVIEW and Pruhlednost subsections.
+                // Removes the section "SRV\" plus the server name and its LAYERS, TREEVIEW and
+                // Pruhlednost subsections; other servers whose name starts with it stay.
                 foreach (string sect in sektory)
                 {
-                    if (sect.Contains(subSect))
+                    if ((sect + "\\").StartsWith(subSect + "\\", StringComparison.Ordinal))
                     {
                         Ini.DeleteSectFromIni(clientFile, sect);
                     }

@@ -168,15 +168,14 @@ namespace WmsTree2
             }
         }
         /// <summary>
-        /// Returns false only when the user declines. If the selected row is the ActiveServer, the
-        /// active, pending and last server keys are cleared and form.synchro is set to 3 first. The
-        /// comparison is case-sensitive, and a null selection never matches a non-null name.
+        /// Returns false only when the user declines. If any selected row (delete takes several) is
+        /// the ActiveServer, the active, pending and last server keys are cleared and form.synchro
+        /// is set to 3 first. The comparison is case-sensitive.
         /// </summary>
         bool DisconnectWms()
         {
-            string actLabel = (string)listBox.SelectedItem;
-            if (string.Compare(actLabel, Ini.ReadFromIni(form.clientFile, 
-                "Settings", "ActiveServer", "", false)) == 0)
+            if (listBox.SelectedItems.Contains(Ini.ReadFromIni(form.clientFile, 
+                "Settings", "ActiveServer", "", false)))
             {
                 if (MsgBox.Show("Tato služba je připojena v půdoryse, před editací bude odpojena. Pokračovat?", "", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
                     return false;

@@ -17,6 +17,7 @@ namespace WmsTree2
         private string password;
 
         private int pozice;
+        private string staryNazev;
         private FormWmsMain form;
 
         /// <summary>
@@ -45,7 +46,7 @@ namespace WmsTree2
             // replaces them.
             login = sluzba.login;
             password = sluzba.password;
-            newName.Text = sluzba.nazev;
+            newName.Text = staryNazev = sluzba.nazev;
             newURL.Text = sluzba.adresa;
             radioWMS.Checked = ! sluzba.isWmts;
             radioWMTS.Checked = sluzba.isWmts;
@@ -83,8 +84,8 @@ namespace WmsTree2
                     {
                         List<int> l = new List<int>(new int[] { pozice });
                         form.DeleteService(l);
-                        File.Delete(wmsDownL.GetCapabilitiesXmlName(newName.Text));
-                        File.Delete(wmsDownL.GetCapabilitiesIniName(newName.Text));
+                        File.Delete(wmsDownL.GetCapabilitiesXmlName(staryNazev));
+                        File.Delete(wmsDownL.GetCapabilitiesIniName(staryNazev));
                     }
 
                     // Surrounding spaces are clipped from name and address by TxtClipSpaces before

@@ -1769,7 +1769,7 @@ namespace WmsTree2
             this.pozadiInverse.Name = "pozadiInverse";
             this.pozadiInverse.TabStop = true;
             this.pozadiInverse.UseVisualStyleBackColor = true;
-            this.pozadiInverse.AppearanceChanged += new System.EventHandler(this.pozadi_CheckedChanged);
+            this.pozadiInverse.CheckedChanged += new System.EventHandler(this.pozadi_CheckedChanged);
             // 
             // meritkoFixed
             // 

@@ -12,8 +12,8 @@ static unsafe partial class Program
         if (job != "Transformace")
             return;
         found = true;
-        // Hostitel předává vždy aspoň jeden pár (FormIdenticke čte první prvek před kontrolou počtu).
-        int n = System.Math.Max(1, (p.Length - 1) / 4);
+        // Bez párů na příkazové řádce předá hostitel prázdný seznam.
+        int n = (p.Length - 1) / 4;
         var list = (transformace::PointList*)T.@new((uint)sizeof(transformace::PointList));
         list->begin = (transformace::PointArray*)T.@new((uint)(n * sizeof(transformace::PointArray)));
         list->end = list->begin + n;

@@ -114,6 +114,23 @@ namespace Tests.Transformace
         }
 
         [Fact]
+        public void IdentickeBodyBezParuOtevrePrazdnyRadek()
+        {
+            // hostitel bez identických bodů předá prázdný seznam (začátek i konec null)
+            var list = (PointList*)Marshal.AllocHGlobal(sizeof(PointList));
+            list->begin = list->end = null;
+            using (var f = new Form1("m.bod", list))
+            {
+                f.Show();
+                Klik(f, "buttonIdent");
+                var ident = Application.OpenForms.OfType<FormIdenticke>().Single();
+                Application.DoEvents();
+                Assert.Equal(1, Pole<DataGridView>(ident, "identGrid").RowCount);
+                ident.Close();
+            }
+        }
+
+        [Fact]
         public void SingularniKlicZustane()
         {
             using (var f = Otevri("m.bod"))

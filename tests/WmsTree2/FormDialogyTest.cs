@@ -69,6 +69,36 @@ namespace Tests.WmsTree2
         }
 
         [Fact]
+        public void Smazani_vice_sluzeb_s_aktivni_ne_prvni_odpoji_kresleni()
+        {
+            using (var t = new TempDir())
+            using (var srv = new CapServer())
+            {
+                string ini = ClientIni(t, srv);
+                var fm = new FormWmsMain();
+                Okna.Scenar(
+                    Nactena(f => Okna.Klik(f, "editList")),
+                    Okna.Okno<FormEdit>(f =>
+                    {
+                        var lb = Okna.Pole<ListBox>(f, "listBox");
+                        lb.ClearSelected();
+                        lb.SetSelected(0, true);
+                        lb.SetSelected(1, true);                                                // a a aktivní b
+                        Okna.Klik(f, "button1");
+                        return true;
+                    }),
+                    f => f is FormEdit ? Okna.Pole<ListBox>(f, "listBox").Items.Count == 1 : Okna.Zprava("bude odpojena", DialogResult.Yes)(f),
+                    Okna.Okno<FormEdit>(f => { if (Okna.Pole<ListBox>(f, "listBox").Items.Count != 1) return false; f.BeginInvoke((Action)f.Close); return true; }),
+                    Okna.Okno<FormWmsMain>(f => { Okna.Klik(f, "buttonStorno"); return true; }));
+                Application.Run(fm);
+
+                Assert.Equal(3, fm.Synchro);
+                Assert.Equal("", Cti(ini, "Settings", "LastServer"));
+                Assert.Equal(new[] { "c" }, Klice(ini, "SRVList"));
+            }
+        }
+
+        [Fact]
         public void Pruhlednost_a_napoveda()
         {
             using (var t = new TempDir())

@@ -398,9 +398,8 @@ namespace Transformace_bodu
 				identGrid.RowCount = 1;
 
 				point   = Module1.bwm(IdePoi, 0);
-				// Makes sure the first entry has at least one coordinate before PointCount is
-				// checked.
-				if (CoordinateCount(point) <= 0) Module1.bwr((std.DoubleVector*)point, 1, 0);
+				// Makes sure the first entry, if the list has one, has at least one coordinate.
+				if (PointCount(IdePoi) >= 1 && CoordinateCount(point) <= 0) Module1.bwr((std.DoubleVector*)point, 1, 0);
 
 				if (PointCount(IdePoi) >= 1)
 				{
